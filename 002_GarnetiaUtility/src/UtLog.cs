@@ -180,7 +180,7 @@ namespace Garnetia.Utility
             _StatusErr = 0;
             try
             {
-                listFile = new DirectoryInfo(pathLog).GetFiles("*.log").OrderByDescending(f => f.CreationTime).ToArray();
+                listFile = new DirectoryInfo(pathLog).GetFiles("*").Where(f => f.Extension.Equals(".log", StringComparison.OrdinalIgnoreCase)).OrderByDescending(f => f.CreationTime).ToArray();
                 return listFile;
             }
             catch (ArgumentException argE)
