@@ -1541,7 +1541,7 @@ namespace GdLiteN
                     {
                         EncoderParameters encoderParams = new EncoderParameters(1);
                         encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
-                        imgApp.Image.Save(NF[progFile - 1], _tiffCodecInfo, encoderParams); //progfile2 start =1 : first element in list "GDL"
+                        using (var fsImg = File.Create(NF[progFile - 1])) imgApp.Image.Save(fsImg, _tiffCodecInfo, encoderParams); //progfile2 start =1 : first element in list "GDL"
                     }
                     else
                     {
@@ -1550,7 +1550,7 @@ namespace GdLiteN
                         EncoderParameters myEncoderParameters = new EncoderParameters(1);
                         EncoderParameter myEncoderParameter = new EncoderParameter(myEncoder, 50L);
                         myEncoderParameters.Param[0] = myEncoderParameter;
-                        imgApp.Image.Save(NF[progFile - 1], _jpegCodecInfo, myEncoderParameters);
+                        using (var fsImg = File.Create(NF[progFile - 1])) imgApp.Image.Save(fsImg, _jpegCodecInfo, myEncoderParameters);
                     }
                 }
             }
@@ -2419,7 +2419,7 @@ namespace GdLiteN
                 {
                     EncoderParameters encoderParams = new EncoderParameters(1);
                     encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
-                    imgApp.Image.Save(imgApp.Tag.ToString(), _tiffCodecInfo, encoderParams);
+                    using (var fsImg = File.Create(imgApp.Tag.ToString())) imgApp.Image.Save(fsImg, _tiffCodecInfo, encoderParams);
                 }
                 else
                 {
@@ -2427,7 +2427,7 @@ namespace GdLiteN
                     EncoderParameters myEncoderParameters = new EncoderParameters(1);
                     EncoderParameter myEncoderParameter = new EncoderParameter(myEncoder, 50L);
                     myEncoderParameters.Param[0] = myEncoderParameter;
-                    imgApp.Image.Save(imgApp.Tag.ToString(), _jpegCodecInfo, myEncoderParameters);
+                    using (var fsImg = File.Create(imgApp.Tag.ToString())) imgApp.Image.Save(fsImg, _jpegCodecInfo, myEncoderParameters);
                 }
                 LoadImgInPanel();
             }
