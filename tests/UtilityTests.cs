@@ -128,7 +128,8 @@ namespace GdLiteN.Tests
             // file scritto a mano come su Windows; il programma cerca la sezione "Gdlite"
             File.WriteAllText(F("GdLite.ini"), "[GdLite]\r\nServer = ftp.esempio.it\r\n\r\n[Altro]\r\nX=1\r\n");
             var ini = new UtIni { PrgIni = "Gdlite" };
-            Assert.True(ini.FileIni(F("GdLite.ini")));
+            // percorso composto come fa il programma: cartella + "\\" + nome
+            Assert.True(ini.FileIni(Dir + "\\GdLite.ini"));
             Assert.Equal("ftp.esempio.it", ini.Read("server"));
             Assert.Equal("", ini.Read("Manca"));
 

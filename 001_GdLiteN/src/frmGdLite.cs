@@ -1329,9 +1329,9 @@ namespace GdLiteN
                 // pathGdAt is joined with no separator, so the registry Path value must end with a
                 // backslash.
                 processInfo.FileName = pathGdAt + "GdHAt.exe";
-                // Arguments: the guide file path, a space, then gSep[0] before each of the three
+                // Arguments: the guide file path in quotes, a space, then gSep[0] before each of the three
                 // gParametri values and before the fixed word "BTCH".
-                processInfo.Arguments = fileAgd + " " + Program.gSep[0] + Program.gParametri[0] + Program.gSep[0] + Program.gParametri[1] + Program.gSep[0] +
+                processInfo.Arguments = "\"" + fileAgd + "\" " + Program.gSep[0] + Program.gParametri[0] + Program.gSep[0] + Program.gParametri[1] + Program.gSep[0] +
                                          Program.gParametri[2] + Program.gSep[0] + "BTCH";
                 Messaggio("Lancio programma Gest.Documentale", "M", 1);
                 Messaggio("Parametri:" + processInfo.Arguments, "M", 2);
@@ -1433,6 +1433,8 @@ namespace GdLiteN
                 }
                 LogoutFtp();
             }
+            // Application.Exit chiude il form: senza il gestore la chiusura non rientra in Uscita
+            FormClosing -= frmGdLite_FormClosing;
             Application.Exit();
             // Environment.Exit ends the process here. Callers that invoke Uscita on a fatal error,
             // such as TestArchiviazione and LeggiFileAGD, never run the lines after that call.
@@ -2677,7 +2679,7 @@ namespace GdLiteN
             if (trovato == false && fiL.Name.Substring(0, 3) != "MP_")
             {
                 // cSeq "0" is a temporary value that NumeraGrigliaFile replaces right away.
-                string[] riga = new string[] { "false", "0",  "", "", fiL.Directory.ToString(), fiL.Name, fiL.Extension,"" };
+                string[] riga = new string[] { "false", "0",  "", "", fiL.Directory.ToString(), fiL.Name, fiL.Extension };
                 dgFile.Rows.Add(riga);
                 System.Windows.Forms.Application.DoEvents();
                 NumeraGrigliaFile();

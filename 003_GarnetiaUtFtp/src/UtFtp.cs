@@ -237,7 +237,7 @@ namespace Garnetia.UtFtp
                 // in the log without extra code. _Password is masked.
                 foreach (PropertyInfo pi in this.GetType().GetProperties()) 
                 {
-                    string pname = pi.Name; string pvalue = pi.GetValue(this, null).ToString();
+                    string pname = pi.Name; string pvalue = Convert.ToString(pi.GetValue(this, null));
                     if (pname == "_Password") pvalue = "********";
                     WriteLog(pname + " = " + pvalue);
                 }
@@ -477,7 +477,9 @@ namespace Garnetia.UtFtp
                 if (LogFtp) WriteLog("Lista File: " + fileMask + " - File non trovati");
                 return files;
             }
-            readResponse();
+            // The 226 may already have come in the same receive as the LIST reply (readLine keeps
+            // only the last line); then it is not waited for again.
+            if (resultCode != 226) readResponse();
            
            // Only a 226 completion reply yields a listing. Any other code returns an empty array
            // rather than throwing.
@@ -504,6 +506,8 @@ namespace Garnetia.UtFtp
             if (!loggedIn) Login();
             if (LogFtp) WriteLog(callingPrg());
                  
+            // SIZE is sent in binary mode: servers may refuse it in ASCII mode (RFC 3659).
+            _BinaryMode = true;
             long size = 0;
             sendCommand("SIZE " + fileName,8);
             if (resultCode == 213)
@@ -539,9 +543,9 @@ namespace Garnetia.UtFtp
             total = listFile.Length;
             if (LogFtp) WriteLog("File nella Directory: " + dirName + " = " + total);
             
-            // The saved folder is entered again afterwards, but this step is skipped when dirName
-            // is empty.
-            if(!oldRemDir.Equals(remotePath) && !dirName.Equals("")) ChangeDir(oldRemDir);
+            // The saved folder is entered again afterwards, but only when the folder was changed
+            // above.
+            if(!oldRemDir.Equals("") && !oldRemDir.Equals(remotePath)) ChangeDir(oldRemDir);
             return total;
         }
 
@@ -620,7 +624,7 @@ namespace Garnetia.UtFtp
             }
             
             sendCommand("RETR " + remFileName, 10);
-            if (resultCode != 150 && resultCode != 125)
+            if (resultCode != 150 && resultCode != 125 && resultCode != 226)
                 throw new FtpException(setMsgDic(0));
 
             // With no timeout, the loop ends when Receive returns 0, that is, when the server
@@ -653,11 +657,12 @@ namespace Garnetia.UtFtp
                 }
             }
             // The file and the data socket are closed before the final reply is read. The 226 or
-            // 250 completion reply follows the end of the data connection.
+            // 250 completion reply follows the end of the data connection, unless it already came
+            // in the same receive as the RETR reply (readLine keeps only the last line).
             output.Close();
             if (socket.Connected) socket.Close();
 
-            readResponse();
+            if (resultCode != 226) readResponse();
             if (resultCode != 226 && resultCode != 250)
                 throw new FtpException(setMsgDic(0));
 
@@ -751,7 +756,8 @@ namespace Garnetia.UtFtp
             _BinaryMode = true;
 
             // Nested calls set flagRecursive before recursing, so they keep adding to the same
-            // numFileUpload count.
+            // numFileUpload count. It is cleared after the sub-folders, so the next call on this
+            // instance counts from 0 again.
             if (!flagRecursive) numFileUpload = 0;
 
             DirectoryInfo di = new DirectoryInfo(locDirName);
@@ -760,21 +766,21 @@ namespace Garnetia.UtFtp
             // leaves the caller in the folder it started from.
             string oldDir = CurrentDir(); //Salva Directory Remota Corrente
 
+            //Crea la Sub-Directory
+            if (createSubDir)
+            {
+                string nameDir = new DirectoryInfo(locDirName).Name;
+                ChangeDir(oldDir);  //Torna a Directory originale
+                if (!DirExist(nameDir)) MakeDir(nameDir); //Crea Sub-Directory remota
+                ChangeDir(nameDir); //Posizionati su Directory remota
+            }
+
             //Single File
             string[] files = Directory.GetFiles(locDirName, fileMask);
             // The mask is applied locally by Directory.GetFiles with its own wildcard rules. It is
             // not passed through TestIllegalChar.
             foreach (string locFileName in files)
             {
-                //Crea la Sub-Directory
-                if (createSubDir)
-                {
-                    string nameDir = new DirectoryInfo(locDirName).Name;
-                    ChangeDir(oldDir);  //Torna a Directory originale
-                    if (!DirExist(nameDir)) MakeDir(nameDir); //Crea Sub-Directory remota
-                    ChangeDir(nameDir); //Posizionati su Directory remota
-                }
-
                 string locFileNamePath = Path.GetFileName(locFileName);
                 // overWrite and testSize are both false here. An existing remote file stops the
                 // whole folder upload, and each file's completed event reports 0.
@@ -792,6 +798,7 @@ namespace Garnetia.UtFtp
                     flagRecursive = true;
                     UploadDirectory(subLocDirName, recursive, createSubDir, fileMask);
                 }
+                flagRecursive = false;
             }
 
             ChangeDir(oldDir);  //Torna a Directory originale
@@ -810,6 +817,7 @@ namespace Garnetia.UtFtp
             if (LogFtp) WriteLog(callingPrg());
 
             bool fileExist = false;
+            _BinaryMode = true;  //SIZE in modo binario, come in GetFileSize
             sendCommand("SIZE " + fileName, 8);
             // Any reply other than 213, including a refusal of SIZE itself, counts as "does not
             // exist".
@@ -1097,10 +1105,11 @@ namespace Garnetia.UtFtp
                 message += ASCII.GetString(buffer, 0, bytes);
             } while (bytes >= buffer.Length);
 
-            // Replies to STAT (211) span several lines and are kept whole. Any other reply is cut
-            // down to its last complete line. The text ends in "\n", so the last split piece is
-            // empty and the one before it is used: "150 Opening\r\n226 Done\r\n" gives "226
-            // Done\r".
+            // Replies to STAT (211) span several lines and are kept whole; they may arrive in
+            // several receives, so reading goes on until their last line "211 ..." is complete.
+            // Any other reply is cut down to its last complete line. The text ends in "\n", so the
+            // last split piece is empty and the one before it is used: "150 Opening\r\n226
+            // Done\r\n" gives "226 Done\r".
             if (message.Substring(0, 3) != "211")
             {
                 string[] splitMsg = message.Split('\n');
@@ -1114,6 +1123,7 @@ namespace Garnetia.UtFtp
                 // data is appended to the line kept so far and the split is done again.
                 if(message.Length > 4 &&  !message.Substring(3, 1).Equals(" ")) return readLine(); //Altra riga del blocco ...
             }
+            else if (!Regex.IsMatch(message, @"(^|\n)211 [^\n]*\n$")) return readLine(); //Ultima riga 211 non ancora arrivata
             return message;
         }
 

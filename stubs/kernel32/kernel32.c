@@ -13,9 +13,19 @@
 #define MAXRIGHE 4096
 #define MAXRIGA 1024
 
+/* percorso Windows: la barra rovesciata separa le cartelle come '/' */
+static const char *percorso(const char *file)
+{
+    static char p[4096];
+    size_t i;
+    for (i = 0; file[i] && i < sizeof(p) - 1; i++) p[i] = file[i] == '\\' ? '/' : file[i];
+    p[i] = 0;
+    return p;
+}
+
 static int leggiRighe(const char *file, char righe[][MAXRIGA])
 {
-    FILE *f = fopen(file, "r");
+    FILE *f = fopen(percorso(file), "r");
     int n = 0;
     if (!f) return 0;
     while (n < MAXRIGHE && fgets(righe[n], MAXRIGA, f)) {
@@ -97,7 +107,7 @@ long WritePrivateProfileString(const char *sezione, const char *chiave, const ch
     FILE *f;
     if (!sezione || !file) return 0;
     n = leggiRighe(file, righe);
-    f = fopen(file, "w");
+    f = fopen(percorso(file), "w");
     if (!f) return 0;
     for (i = 0; i < n; i++) {
         if (eSezione(righe[i], nome)) {

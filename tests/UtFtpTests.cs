@@ -1,0 +1,337 @@
+// Test di Garnetia.UtFtp contro il server FTP di prova (stubs/ftp/server_ftp.py, fixture ServerFtp):
+// un test per lavoro 27-33, poi le regole e i casi d'errore su cui poggiano.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+using Ftp = Garnetia.UtFtp.UtFtp;
+
+namespace GdLiteN.Tests
+{
+    [Collection("Ftp")]
+    public class UtFtpTests : IDisposable
+    {
+        private readonly ServerFtp srv;
+        // Cartella locale propria di ogni test
+        private readonly string loc = Path.Combine(Path.GetTempPath(), "GdLiteNLoc_" + Guid.NewGuid().ToString("N"));
+
+        public UtFtpTests(ServerFtp srv) { this.srv = srv; Directory.CreateDirectory(loc); }
+
+        public void Dispose()
+        {
+            new Ftp { _LogFtp = false, _LogFile = "" };  // spegne il log statico di FtpException
+            Directory.Delete(loc, true);
+        }
+
+        private static byte[] Dati(int n) => Enumerable.Range(0, n).Select(i => (byte)(i * 7 + i / 251)).ToArray();
+        private static readonly DateTime Ora = new DateTime(2021, 3, 4, 5, 6, 7, DateTimeKind.Utc);
+
+        private static string Leggi(string dir, string nome) => File.ReadAllText(Path.Combine(dir, nome));
+
+        private Ftp Connetti(string cartella) { Ftp ftp = srv.Connetti(); ftp.ChangeDir(cartella); return ftp; }
+
+        // j29: quattro file, un file con estensione di 2 lettere e una cartella
+        private string PreparaJ29()
+        {
+            string dir = srv.Cartella("j29");
+            foreach (string f in new[] { "a.txt", "abc.txt", "axc.dat", "b.log", "c.tx" })
+            {
+                File.WriteAllText(Path.Combine(dir, f), "12345");
+                File.SetLastWriteTimeUtc(Path.Combine(dir, f), Ora);
+            }
+            Directory.CreateDirectory(Path.Combine(dir, "sub"));
+            Directory.SetLastWriteTimeUtc(Path.Combine(dir, "sub"), Ora);
+            return dir;
+        }
+
+        // ---- 27. Login / Close e log Ftp
+
+        [Fact]
+        public void J27_LoginClose_ScrivonoIlLogFtpSenzaPassword()
+        {
+            string log = Path.Combine(loc, "ftp.log");
+            var ftp = new Ftp("127.0.0.1", srv.User, srv.Password, 0, srv.Port) { _LogFile = log, _LogFtp = true, _CmdLogFile = true };
+            ftp.Login();
+            ftp.Close();
+
+            string testo = File.ReadAllText(log);
+            Assert.Contains("|" + Environment.UserName + "|StartUp GARNETIA FtpClient", testo);
+            Assert.Contains("_Password = ********", testo);
+            Assert.Contains("Comando: 1 - USER " + srv.User, testo);
+            Assert.Contains("Comando: 2 - PASS ********", testo);
+            Assert.Contains("Connesso a: 127.0.0.1", testo);
+            Assert.Contains("Comando: 4 - QUIT", testo);
+            Assert.Contains("End GARNETIA FtpClient", testo);
+            Assert.DoesNotContain(srv.Password, testo);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void PasswordErrata_FtpException_NelLogSoloSeAttivo(bool logAttivo)
+        {
+            string log = Path.Combine(loc, "ftp.log");
+            var ftp = new Ftp("127.0.0.1", srv.User, "sbagliata", 0, srv.Port) { _LogFile = log, _LogFtp = logAttivo };
+
+            var ex = Assert.Throws<Ftp.FtpException>(() => ftp.Login());
+            Assert.Equal("530 Login non effettuato (Password errata?)", ex.Message);
+            Assert.Equal(530, ftp._ResultStatus);
+            if (logAttivo) Assert.Matches(@"^\d\d\.\d\d\.\d\d\|530 Login non effettuato", File.ReadAllLines(log).Last());
+            else Assert.False(File.Exists(log));
+        }
+
+        // ---- 28. GetSystem, GetFileInfo, GetFileSize
+
+        [Fact]
+        public void J28_GetSystem_GetFileInfo_GetFileSize()
+        {
+            string dir = srv.Cartella("j28");
+            File.WriteAllBytes(Path.Combine(dir, "info.bin"), Dati(1234));
+            File.SetLastWriteTimeUtc(Path.Combine(dir, "info.bin"), Ora);
+            Ftp ftp = Connetti("j28");
+
+            // La risposta a STAT arriva in più pezzi: più chiamate di fila sulla stessa sessione.
+            string[] sys = null;
+            for (int i = 0; i < 20; i++) sys = ftp.GetSystem();
+            Assert.Equal("FTP server status:", sys[0].Trim());
+            Assert.Contains(sys, r => r.Trim() == "Logged in as: " + srv.User);
+            Assert.Equal("UNIX Type: L8", sys[sys.Length - 1].Trim());
+
+            Assert.Equal(new[] { "04/03/2021", "05:06:07", "1234" }, ftp.GetFileInfo("info.bin"));
+            Assert.Equal(1234, ftp.GetFileSize("info.bin"));
+        }
+
+        // ---- 29. GetDirList e CountFile
+
+        [Fact]
+        public void J29_GetDirList_CountFile()
+        {
+            PreparaJ29();
+            Ftp ftp = Connetti("j29");
+            Assert.Equal(new[] { "a.txt", "abc.txt" }, ftp.GetDirList("*.txt"));
+            // Cartella corrente (nessun cambio), poi una relativa: si torna sempre a quella di prima.
+            Assert.Equal(2, ftp.CountFile("/j29", "*.txt"));
+            ftp.ChangeDir("/");
+            Assert.Equal(5, ftp.CountFile("j29", "*"));
+            Assert.Equal("/", ftp.CurrentDir());
+        }
+
+        [Theory]
+        [InlineData("*.txt", "a.txt,abc.txt")]
+        [InlineData("*.tx", "c.tx")]            // estensione di 2 lettere: niente "txt"
+        [InlineData("a?c.*", "abc.txt,axc.dat")]
+        [InlineData("B.LOG", "b.log")]          // nome esatto, maiuscole ignorate
+        [InlineData("abc", "")]                 // senza estensione: solo quel nome
+        public void GetDirList_Maschere(string maschera, string attesi)
+        {
+            PreparaJ29();
+            Assert.Equal(attesi, string.Join(",", Connetti("j29").GetDirList(maschera)));
+        }
+
+        [Fact]
+        public void GetDirList_CartelleOFile_RidottoOCompleto()
+        {
+            PreparaJ29();
+            Ftp ftp = Connetti("j29");
+            Assert.Equal(new[] { "sub" }, ftp.GetDirList("*", Ftp.TipoLista.Cartelle));
+            Assert.Equal(5, ftp.GetDirList("*", Ftp.TipoLista.File).Length);
+            Assert.Equal(new[] { "sub|<DIR>|03-04-21|05:06AM" }, ftp.GetDirList("*", Ftp.TipoLista.Cartelle, Ftp.VerboseList.Completo));
+            Assert.Equal(new[] { "b.log|5|03-04-21|05:06AM" }, ftp.GetDirList("b.*", Ftp.TipoLista.File, Ftp.VerboseList.Completo));
+        }
+
+        [Fact]
+        public void GetDirList_CarattereNonValido_Codice10()
+        {
+            Ftp ftp = srv.Connetti();
+            var ex = Assert.Throws<Ftp.FtpException>(() => ftp.GetDirList("*.txt;*.log"));
+            Assert.Equal("10 Caratteri non validi in FileMask", ex.Message);
+            Assert.Equal(10, ftp._ResultStatus);
+        }
+
+        // ---- 30. Download
+
+        [Fact]
+        public void J30_Download_FileEdEventi()
+        {
+            byte[] dati = Dati(5000);
+            File.WriteAllBytes(Path.Combine(srv.Cartella("j30"), "dati.bin"), dati);
+            Ftp ftp = Connetti("j30");
+            long inizio = -1, fine = -1; var avanz = new List<long>();
+            ftp._AddEventDownFile = true;
+            ftp.downloadFileStarted += n => inizio = n;
+            ftp.downloadFileProgress += (tot, n) => avanz.Add(n);
+            ftp.downloadFileCompleted += n => fine = n;
+
+            ftp.Download("dati.bin", loc + "\\", "copia.bin", false);  // come il programma: cartella con "\"
+            Assert.Equal(dati, File.ReadAllBytes(Path.Combine(loc, "copia.bin")));
+            Assert.Equal(new long[] { 5000, 5000, 5000 }, new[] { inizio, avanz.Last(), fine });
+        }
+
+        [Fact]
+        public void Download_Resume_AccodaAlFileLocaleParziale()
+        {
+            byte[] dati = Dati(5000);
+            File.WriteAllBytes(Path.Combine(srv.Cartella("j30r"), "dati.bin"), dati);
+            File.WriteAllBytes(Path.Combine(loc, "dati.bin"), dati.Take(1000).ToArray());
+            Ftp ftp = Connetti("j30r");
+            long fine = -1; var avanz = new List<long>();
+            ftp._AddEventDownFile = true;
+            ftp.downloadFileStarted += n => { };
+            ftp.downloadFileProgress += (tot, n) => avanz.Add(n);
+            ftp.downloadFileCompleted += n => fine = n;
+
+            ftp.Download("dati.bin", loc, "", true);
+            Assert.Equal(dati, File.ReadAllBytes(Path.Combine(loc, "dati.bin")));
+            Assert.Equal(4000, avanz.Last());  // ricevuti solo i byte mancanti
+            Assert.Equal(5000, fine);
+        }
+
+        // ---- 31. UploadFile e UploadDirectory
+
+        [Fact]
+        public void J31_UploadFile_FileEdEventiConTestSize()
+        {
+            byte[] dati = Dati(3000);
+            File.WriteAllBytes(Path.Combine(loc, "up.bin"), dati);
+            string dir = srv.Cartella("j31");
+            Ftp ftp = Connetti("j31");
+            long inizio = -1, fine = -1; var avanz = new List<long>();
+            ftp._AddEventUpFile = true;
+            ftp.uploadFileStarted += n => inizio = n;
+            ftp.uploadFileProgress += (tot, n) => avanz.Add(n);
+            ftp.uploadFileCompleted += n => fine = n;
+
+            ftp.UploadFile(loc, "up.bin", "", false, true);
+            Assert.Equal(dati, File.ReadAllBytes(Path.Combine(dir, "up.bin")));
+            Assert.Equal(new long[] { 3000, 3000, 3000 }, new[] { inizio, avanz.Last(), fine });
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void UploadFile_RemotoEsistente_SoloConOverwrite(bool overwrite)
+        {
+            File.WriteAllText(Path.Combine(loc, "up.txt"), "nuovo contenuto");
+            string dir = srv.Cartella("j31o");
+            File.WriteAllText(Path.Combine(dir, "up.txt"), "vecchio");
+            Ftp ftp = Connetti("j31o");
+            long fine = -1;
+            ftp._AddEventUpFile = true;
+            ftp.uploadFileStarted += n => { };
+            ftp.uploadFileProgress += (tot, n) => { };
+            ftp.uploadFileCompleted += n => fine = n;
+
+            if (overwrite)
+            {
+                ftp.UploadFile(loc, "up.txt", "", true, false);
+                Assert.Equal("nuovo contenuto", Leggi(dir, "up.txt"));
+                Assert.Equal(0, fine);  // senza testSize l'evento finale riporta 0
+            }
+            else
+            {
+                var ex = Assert.Throws<Ftp.FtpException>(() => ftp.UploadFile(loc, "up.txt", "", false, false));
+                Assert.Equal("12 Il File Remoto esiste già", ex.Message);
+                Assert.Equal("vecchio", Leggi(dir, "up.txt"));
+            }
+        }
+
+        [Fact]
+        public void UploadDirectory_RicorsivoRicostruisceLAlberoEContaIFile()
+        {
+            string src = Path.Combine(loc, "src");
+            // "vuota" non ha file propri, solo una sotto-cartella
+            foreach (string f in new[] { "a.txt", "b.txt", "x.log", "sub/c.txt", "vuota/deep/d.txt" })
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(src, f)));
+                File.WriteAllText(Path.Combine(src, f), f);
+            }
+            string dir = srv.Cartella("j31d");
+            Ftp ftp = Connetti("j31d");
+            int fine = -1;
+            ftp._AddEventUpDir = true;
+            ftp.uploadDirProgress += n => { };
+            ftp.uploadDirCompleted += n => fine = n;
+
+            ftp.UploadDirectory(src, true, true, "*.txt");
+            var remoti = Directory.GetFiles(dir, "*", SearchOption.AllDirectories)
+                .Select(f => f.Substring(dir.Length + 1)).OrderBy(f => f, StringComparer.Ordinal);
+            Assert.Equal(new[] { "src/a.txt", "src/b.txt", "src/sub/c.txt", "src/vuota/deep/d.txt" }, remoti);
+            Assert.Equal("sub/c.txt", Leggi(dir, "src/sub/c.txt"));
+            Assert.Equal(4, ftp._NumFileUpload);
+            Assert.Equal(4, fine);
+            Assert.Equal("/j31d", ftp.CurrentDir());
+
+            // Una seconda chiamata sulla stessa istanza conta da capo.
+            ftp.MakeDir("bis"); ftp.ChangeDir("bis");
+            ftp.UploadDirectory(Path.Combine(src, "sub"), true, false, "*.txt");
+            Assert.Equal(1, ftp._NumFileUpload);
+        }
+
+        // ---- 32. FileExist, DeleteFile, RenameFile
+
+        [Fact]
+        public void J32_FileExist_RenameFile_DeleteFile()
+        {
+            string dir = srv.Cartella("j32");
+            File.WriteAllText(Path.Combine(dir, "f.txt"), "f");
+            Ftp ftp = Connetti("j32");
+
+            Assert.True(ftp.FileExist("f.txt"));
+            ftp.RenameFile("f.txt", "g.txt", false);
+            Assert.False(ftp.FileExist("f.txt"));
+            Assert.True(ftp.FileExist("g.txt"));
+            ftp.DeleteFile("g.txt");
+            Assert.False(ftp.FileExist("g.txt"));
+            Assert.Empty(Directory.GetFiles(dir));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void RenameFile_SuFileEsistente_SoloConOverwrite(bool overwrite)
+        {
+            string dir = srv.Cartella("j32o");
+            File.WriteAllText(Path.Combine(dir, "guida.Tmp"), "nuova");
+            File.WriteAllText(Path.Combine(dir, "guida.Dat"), "vecchia");
+            Ftp ftp = Connetti("j32o");
+
+            if (overwrite)
+            {
+                ftp.RenameFile("guida.Tmp", "guida.Dat", true);
+                Assert.Equal(new[] { "guida.Dat" }, Directory.GetFiles(dir).Select(Path.GetFileName));
+                Assert.Equal("nuova", Leggi(dir, "guida.Dat"));
+            }
+            else
+            {
+                var ex = Assert.Throws<Ftp.FtpException>(() => ftp.RenameFile("guida.Tmp", "guida.Dat", false));
+                Assert.Equal("12 Il File Remoto esiste già", ex.Message);
+                Assert.Equal("vecchia", Leggi(dir, "guida.Dat"));
+                Assert.Equal("nuova", Leggi(dir, "guida.Tmp"));
+            }
+        }
+
+        // ---- 33. DirExist, MakeDir, RemoveDir, ChangeDir, CurrentDir
+
+        [Fact]
+        public void J33_Cartelle_DirExistNonCambiaLaCorrente()
+        {
+            string dir = srv.Cartella("j33");
+            Ftp ftp = Connetti("j33");
+
+            ftp.MakeDir("nuova");
+            Assert.True(Directory.Exists(Path.Combine(dir, "nuova")));
+            Assert.True(ftp.DirExist("nuova"));
+            Assert.Equal("/j33", ftp.CurrentDir());
+            Assert.False(ftp.DirExist("manca"));
+            Assert.Equal("/j33", ftp.CurrentDir());
+
+            ftp.ChangeDir("nuova");  // relativa
+            Assert.Equal("/j33/nuova", ftp.CurrentDir());
+            ftp.ChangeDir("..");
+            ftp.RemoveDir("nuova");
+            Assert.False(Directory.Exists(Path.Combine(dir, "nuova")));
+            Assert.False(ftp.DirExist("nuova"));
+        }
+    }
+}
