@@ -117,7 +117,7 @@ namespace GdLiteN.Tests
                 Assert.True(dpi.Enabled);
                 Assert.Equal("200", dpi.Text);
                 Assert.Equal(-1, dpi.Items.IndexOf("75"));
-                Assert.Equal(new[] { "BW", "Gray", "RGB" }.Select(t => f.Campo<RibbonComboBox>("comboScan").Items.IndexOf(t) >= 0), new[] { true, true, true });
+                Assert.All(new[] { "BW", "Gray", "RGB" }, t => Assert.True(f.Campo<RibbonComboBox>("comboScan").Items.IndexOf(t) >= 0));
                 Assert.True(f.Campo<RibbonCheckBox>("ckDuplex").Checked);
                 Assert.True(f.Campo<RibbonButton>("cmdCapture").Enabled);
 
@@ -280,9 +280,14 @@ namespace GdLiteN.Tests
                 f.Esegui("cmdZoom_Click");
                 Assert.Equal(PictureBoxSizeMode.StretchImage, img.SizeMode);
 
-                Color alto = ((Bitmap)img.Image).GetPixel(100, 160);
+                // la riga orizzontale della pagina di prova (y 302 su 1169) passa in basso
+                var bmp = (Bitmap)img.Image;
+                int x = bmp.Width / 2, y = bmp.Height * 302 / 1169;
+                Assert.True(bmp.GetPixel(x, y).GetBrightness() < 0.5f);
                 f.Esegui("cmdRuota_Click");
-                Assert.NotEqual(alto.ToArgb(), ((Bitmap)img.Image).GetPixel(img.Image.Width - 101, img.Image.Height - 161).ToArgb() == alto.ToArgb() ? 0 : alto.ToArgb());
+                bmp = (Bitmap)img.Image;
+                Assert.True(bmp.GetPixel(bmp.Width - 1 - x, bmp.Height - 1 - y).GetBrightness() < 0.5f);
+                Assert.True(bmp.GetPixel(x, y).GetBrightness() > 0.5f);
                 byte[] prima = File.ReadAllBytes(pagina);
                 f.Esegui("cmdSalva_Click");
                 Assert.NotEqual(prima, File.ReadAllBytes(pagina));
