@@ -140,6 +140,23 @@ namespace GdLiteN.Tests
             Assert.Equal(new[] { "b.log|5|03-04-21|05:06AM" }, ftp.GetDirList("b.*", Ftp.TipoLista.File, Ftp.VerboseList.Completo));
         }
 
+        [Theory]
+        [InlineData(0)]
+        [InlineData(30)]  // con _Timeout
+        public void GetDirList_ListaPiuLungaDiUnBuffer(int timeout)
+        {
+            string dir = srv.Cartella("j29l");
+            for (int i = 0; i < 150; i++) File.WriteAllText(Path.Combine(dir, "documento_numero_" + i + ".txt"), "x");
+            Ftp ftp = Connetti("j29l");
+            ftp._Timeout = timeout;
+
+            Assert.Equal(150, ftp.GetDirList("*.txt").Length);
+            Assert.Equal(50, ftp.CountFile("", "documento_numero_1??.txt"));
+            var ex = Assert.Throws<Ftp.FtpException>(() => ftp.RenameFile("documento_numero_0.txt", "documento_numero_149.txt", false));
+            Assert.Equal("12 Il File Remoto esiste già", ex.Message);
+            Assert.Equal("x", Leggi(dir, "documento_numero_0.txt"));
+        }
+
         [Fact]
         public void GetDirList_CarattereNonValido_Codice10()
         {
@@ -234,6 +251,25 @@ namespace GdLiteN.Tests
                 Assert.Equal("12 Il File Remoto esiste già", ex.Message);
                 Assert.Equal("vecchio", Leggi(dir, "up.txt"));
             }
+        }
+
+        [Theory]
+        [InlineData("UploadFile", "manca", "up.txt", "2 Non Esiste Directory Locale")]
+        [InlineData("UploadFile", "", "", "6 File Locale non Specificato")]
+        [InlineData("UploadFile", "", "manca.txt", "4 Non Esiste File Locale")]
+        [InlineData("UploadDirectory", "manca", "", "2 Non Esiste Directory Locale")]
+        [InlineData("Download", "manca", "", "2 Non Esiste Directory Locale")]
+        public void UploadDownload_ErroriLocali_Codici(string metodo, string sottoCartella, string nomeLocale, string atteso)
+        {
+            File.WriteAllText(Path.Combine(srv.Cartella("j31e"), "remoto.txt"), "r");
+            string cartella = Path.Combine(loc, sottoCartella);
+            Ftp ftp = Connetti("j31e");
+            Action chiamata = metodo == "UploadFile" ? () => ftp.UploadFile(cartella, nomeLocale, "", true, false)
+                : metodo == "UploadDirectory" ? () => ftp.UploadDirectory(cartella, true, true, "*")
+                : (Action)(() => ftp.Download("remoto.txt", cartella, "", false));
+            var ex = Assert.Throws<Ftp.FtpException>(chiamata);
+            Assert.Equal(atteso, ex.Message);
+            Assert.Equal(int.Parse(atteso.Split(' ')[0]), ftp._ResultStatus);
         }
 
         [Fact]

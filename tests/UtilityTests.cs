@@ -58,6 +58,18 @@ namespace GdLiteN.Tests
             if (conOutput) Assert.Equal("esistente", File.ReadAllText(F("out.bin")));
         }
 
+        [Theory]
+        [InlineData("  ", 5)]
+        [InlineData("12345678901234567", 6)]
+        public void File_InPlace_ChiaveErrata_LasciaIlFile(string chiave, int codice)
+        {
+            File.WriteAllText(F("chiaro.txt"), Testo);
+            Assert.Throws<UtCrypt.CryptException>(() => crypt.EncryptFile(F("chiaro.txt"), "", chiave, false));
+            Assert.Equal(codice, crypt._ResultStatus);
+            Assert.Equal(Testo, File.ReadAllText(F("chiaro.txt")));
+            Assert.False(File.Exists(F("chiaro.txt.cry")));
+        }
+
         [Fact]
         public void Stringa_CifraEDecifra_InBase64()
         {
@@ -160,6 +172,11 @@ namespace GdLiteN.Tests
             Assert.Equal(2, righe.Length);
             Assert.Matches(@"^\d\d\.\d\d\.\d\d\|" + Regex.Escape(Environment.UserName) + @"\|Avvio trasferimento$", righe[0]);
             Assert.EndsWith("|" + Environment.UserName + "|----- ", righe[1]);
+
+            // un riempitivo oltre 50 caratteri è tagliato ai primi 50
+            UtLog.LogFiller = new string('=', 50) + "+++";
+            UtLog.WriteLog("");
+            Assert.EndsWith("|" + new string('=', 50), File.ReadAllLines(F(UtLog.FileLog))[2]);
 
             var lista = UtLog.GetListFileLog(Dir);
             Assert.Equal(0, UtLog.StatusErr);

@@ -259,6 +259,18 @@ namespace Garnetia.Utility
         {
             resultStatus = 0;
 
+            if (skey == "")
+            {
+                resultStatus = 5;
+                throw new CryptException(RetCode[5]);
+            }
+            
+            if (skey.Length > 16)
+            {
+                resultStatus = 6;
+                throw new CryptException(RetCode[6]);
+            }
+
             if (inFile == "")
             {
                 resultStatus = 3;
@@ -315,18 +327,6 @@ namespace Garnetia.Utility
 
                 }
             
-            }
-            
-            if (skey == "")
-            {
-                resultStatus = 5;
-                throw new CryptException(RetCode[5]);
-            }
-            
-            if (skey.Length > 16)
-            {
-                resultStatus = 6;
-                throw new CryptException(RetCode[6]);
             }
         }
 

@@ -65,7 +65,7 @@ namespace Garnetia.Utility
                 {
                     if (value.Length > 50)
                     {
-                        _LogFiller = value.Substring(50, 1);
+                        _LogFiller = value.Substring(0, 50);
                     }
                     else
                     {

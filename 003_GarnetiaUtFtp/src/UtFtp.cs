@@ -440,9 +440,8 @@ namespace Garnetia.UtFtp
                 throw new FtpException(setMsgDic(0));
 
             message = "";
-            // With no timeout, reading stops at the first receive shorter than the buffer, with a
-            // 100 ms pause between reads. With a timeout, reading also stops when the deadline
-            // passes.
+            // The listing is read until the server closes the data connection (Receive returns 0).
+            // With a timeout, reading also stops when the deadline passes.
             if (timeoutSeconds == 0)
             {
                 do
@@ -450,7 +449,7 @@ namespace Garnetia.UtFtp
                     bytes = socket.Receive(buffer, buffer.Length, 0);
                     message += ASCII.GetString(buffer, 0, bytes);
                     Thread.Sleep(100);
-                } while (bytes >= buffer.Length);
+                } while (bytes > 0);
             }
             else
             {
@@ -460,7 +459,7 @@ namespace Garnetia.UtFtp
                     int readBytes = socket.Receive(buffer, buffer.Length, 0);
                     message += ASCII.GetString(buffer, 0, readBytes);
                     Thread.Sleep(100);
-                    if (readBytes < buffer.Length) break;
+                    if (readBytes <= 0) break;
                 }
             }
 
@@ -578,7 +577,7 @@ namespace Garnetia.UtFtp
                 locFileName = di.ToString() + "\\" + locFileName;
             }
             else
-            { throw new FtpException(RetCode[1]); }
+            { throw new FtpException(setMsgDic(2)); }  //Non esiste Directory Locale
 
             //Anticipa eventi di aggiornamento Download
             if (eventDownLoadFile) downloadFileStarted(fsize);
@@ -687,13 +686,13 @@ namespace Garnetia.UtFtp
             long totBytes = 0;  //Totali byte per Eventi
 
             DirectoryInfo di = new DirectoryInfo(locDirName);
-            if (!di.Exists) { throw new FtpException(setMsgDic(1)); }  //Non esiste Directory Locale
-            if (locFileName.Equals("")) { throw new FtpException(setMsgDic(5)); }
+            if (!di.Exists) { throw new FtpException(setMsgDic(2)); }  //Non esiste Directory Locale
+            if (locFileName.Equals("")) { throw new FtpException(setMsgDic(6)); }  //File Locale non Specificato
             if (remFileName.Equals("")) remFileName = locFileName;
             if (locDirName.Substring(locDirName.Length - 1, 1) == "\\") locDirName = locDirName.Substring(0, locDirName.Length - 1);
 
             FileInfo fi = new FileInfo(di.ToString() + "\\" + locFileName);
-            if (!fi.Exists) { throw new FtpException(setMsgDic(3)); }  //Non esiste File Locale
+            if (!fi.Exists) { throw new FtpException(setMsgDic(4)); }  //Non esiste File Locale
             long fsize = fi.Length;  //Grandezza file in Byte 
 
             FileStream input =
@@ -761,7 +760,7 @@ namespace Garnetia.UtFtp
             if (!flagRecursive) numFileUpload = 0;
 
             DirectoryInfo di = new DirectoryInfo(locDirName);
-            if (!di.Exists) { throw new FtpException(setMsgDic(1)); }  //Non esiste Directory Locale
+            if (!di.Exists) { throw new FtpException(setMsgDic(2)); }  //Non esiste Directory Locale
             // The remote folder at entry is saved and entered again at the end, so each level
             // leaves the caller in the folder it started from.
             string oldDir = CurrentDir(); //Salva Directory Remota Corrente
