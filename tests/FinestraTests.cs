@@ -3,6 +3,8 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using C1.Win.C1Ribbon;
 using Xunit;
@@ -75,11 +77,14 @@ namespace GdLiteN.Tests
             finally { File.WriteAllText(agg, originale); }
         }
 
-        [Fact]
-        public void Avvio_SenzaArchivioLocale_ProsegueSoloServerFarm()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]  // chiave presente senza il valore Path
+        public void Avvio_SenzaArchivioLocale_ProsegueSoloServerFarm(bool chiaveSenzaPath)
         {
             p.Imposta("E");
             Microsoft.Win32.Registry.LocalMachine.DeleteSubKey(Programma.ChiaveGdHAt);
+            if (chiaveSenzaPath) Microsoft.Win32.Registry.LocalMachine.CreateSubKey(Programma.ChiaveGdHAt).Close();
             try
             {
                 using (var f = new Finestra(DialogResult.Yes))
@@ -181,6 +186,12 @@ namespace GdLiteN.Tests
                 Assert.True(f.Dialogo("Files Eliminati: 2"));
                 Assert.False(Directory.Exists(dir));
                 Assert.Equal(0, f.Campo<int>("captureSession"));
+
+                // senza sessione il pulsante è spento: premerlo di nuovo non fa nulla
+                var annulla = f.Campo<RibbonButton>("cmdAnnulla");
+                Assert.False(annulla.Enabled);
+                ((Button)typeof(RibbonItem).GetProperty("Control", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(annulla)).PerformClick();
+                Assert.Equal(1, f.Dialoghi.Count(d => d.Contains("Files Eliminati")));
             }
         }
         #endregion
@@ -243,6 +254,30 @@ namespace GdLiteN.Tests
         }
 
         [Fact]
+        public void Miniature_EPdfUnicoInOrdineDiNome()
+        {
+            p.Imposta("N");
+            Program.gFileUnicoPdf = true;
+            using (var f = new Finestra())
+            {
+                Scansione(f);
+                // pagine scritte fuori ordine, ognuna larga 10 px più della precedente
+                foreach (int n in new[] { 4, 2, 6, 3, 5 })
+                    using (var b = new Bitmap(100 + 10 * n, 100)) b.Save(Path.Combine(Sessione(f), "GDL_S0001_000" + n + "_1.Jpeg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+                f.Esegui("LoadImgInPanel");
+                var nomi = f.Campo<Control>("panelImages").Controls.Cast<ImageViewer>().Select(c => Path.GetFileName(c.ImageLocation)).ToArray();
+                Assert.Equal(Pagine(f).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal), nomi);
+
+                f.Esegui("cmdSeleziona_Click");
+                Assert.True((bool)f.Esegui("CreaFilePdf"));
+                var pdf = PdfSharp.Pdf.IO.PdfReader.Open(GestionePdf.nomePdf, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import);
+                var larghezze = pdf.Pages.Cast<PdfSharp.Pdf.PdfPage>().Skip(1).Select(pg => pg.Width.Point).ToArray();
+                Assert.Equal(larghezze.OrderBy(l => l), larghezze);
+                Assert.Equal(6, pdf.PageCount);
+            }
+        }
+
+        [Fact]
         public void MenuImmagine_ProprietaCancellaStampa()
         {
             p.Imposta("N");
@@ -281,6 +316,7 @@ namespace GdLiteN.Tests
                 Assert.Equal(PictureBoxSizeMode.StretchImage, img.SizeMode);
 
                 // la riga orizzontale della pagina di prova (y 302 su 1169) passa in basso
+                img.Refresh();  // la pagina è già disegnata, come nella finestra
                 var bmp = (Bitmap)img.Image;
                 int x = bmp.Width / 2, y = bmp.Height * 302 / 1169;
                 Assert.True(bmp.GetPixel(x, y).GetBrightness() < 0.5f);
@@ -399,8 +435,12 @@ namespace GdLiteN.Tests
         public void Elabora_FileUnoPerUnoSulServer()
         {
             p.Imposta("S");
+            // File Guida ANSI del programma chiamante, con un nome accentato
+            Program.gFileAGD = Path.Combine(p.Cartella("guida"), "Guida.agd");
+            File.WriteAllText(Program.gFileAGD, File.ReadAllText(p.Guida).Replace("ROSSI", "ROSSÌ"), Encoding.GetEncoding(1252));
             using (var f = new Finestra())
             {
+                Assert.Contains("ROSSÌ", f.Form.Text);
                 Scansione(f);
                 Scansione(f, "cmdNewImg_Click");
                 f.Esegui("cmdSeleziona_Click");
@@ -415,6 +455,11 @@ namespace GdLiteN.Tests
                 string[] record = File.ReadAllLines(Path.Combine(CartellaCliente, guida));
                 Assert.Equal(new[] { "DGL_S0000_0000_operatore_" + ticks + ".Jpeg", "DGL_S0000_0001_operatore_" + ticks + ".Jpeg" }, record.Select(r => r.Split(';')[17]));
                 Assert.All(record, r => Assert.Equal("A", r.Split(';')[20]));
+                byte[] datiGuida = File.ReadAllBytes(Path.Combine(CartellaCliente, guida));
+                Assert.Equal("AGD;", Encoding.ASCII.GetString(datiGuida, 0, 4));  // senza BOM
+                // due record in code page 1252, ognuno chiuso da CR LF
+                string[] righe = Encoding.GetEncoding(1252).GetString(datiGuida).Split(new[] { "\r\n" }, StringSplitOptions.None);
+                Assert.Equal(new[] { "ROSSÌ", "ROSSÌ", "" }, righe.Select(r => r == "" ? "" : r.Split(';')[6]));
                 Assert.All(record.Select(r => r.Split(';')[17]), n => Assert.NotEmpty(File.ReadAllBytes(Path.Combine(CartellaCliente, n))));
                 Assert.Equal("2", f.Campo<Label>("lbFileSpediti").Text);
                 Assert.Equal(2, Pagine(f).Length);

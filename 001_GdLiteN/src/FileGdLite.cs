@@ -6,7 +6,8 @@ using System.Text;
 namespace GdLiteN
 {
     /// <summary>
-    /// File Guida (AGD): testo, un record per riga, campi separati da ';' e numerati da 0.
+    /// File Guida (AGD): testo ANSI (code page 1252, senza BOM), un record per riga, campi
+    /// separati da ';' e numerati da 0.
     /// </summary>
     public static class FileGdLite
     {
@@ -31,7 +32,7 @@ namespace GdLiteN
                 {
                     return false;
                 }
-                foreach (string riga in File.ReadAllLines(nomeIn, Encoding.Default))
+                foreach (string riga in File.ReadAllLines(nomeIn, Encoding.GetEncoding(1252)))
                 {
                     if (riga.Trim() != "")
                     {
@@ -82,7 +83,8 @@ namespace GdLiteN
         {
             try
             {
-                File.WriteAllLines(nomeOut, recordGdLiteOUT, Encoding.Default);
+                // righe chiuse da CR LF come su Windows (sotto Mono WriteAllLines usa solo LF)
+                File.WriteAllText(nomeOut, string.Join("\r\n", recordGdLiteOUT) + "\r\n", Encoding.GetEncoding(1252));
                 return true;
             }
             catch

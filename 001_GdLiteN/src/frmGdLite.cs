@@ -314,7 +314,7 @@ namespace GdLiteN
                     pathGdAt = "";
                     if (key != null)
                     {
-                        pathGdAt = key.GetValue("Path").ToString();
+                        pathGdAt = Convert.ToString(key.GetValue("Path"));
                     }
                 }
 
@@ -896,6 +896,7 @@ namespace GdLiteN
             {
 
                 var nfil = Directory.GetFiles(dir);
+                Array.Sort(nfil, StringComparer.OrdinalIgnoreCase); //in ordine di nome, come su Windows
 
                 foreach (string s in nfil)
                 {
@@ -2305,6 +2306,7 @@ namespace GdLiteN
             progFile = 1;
             cmdCapture.Enabled = true;
             cmdNewImg.Enabled = false;
+            cmdAnnulla.Enabled = false;
             captureSession = 0;
             Program.gSessione = 0;
             c1Tab1G1.Text = labelT1;
@@ -2439,9 +2441,11 @@ namespace GdLiteN
         {
             if (imgApp.Image != null)
             {
-                // Rotation changes only the image in memory; cmdSalva writes it to disk.
-                imgApp.Image.RotateFlip(RotateFlipType.Rotate180FlipNone);
-                imgApp.Invalidate();
+                // Rotation changes only the image in memory; cmdSalva writes it to disk. A copy is
+                // rotated and shown: libgdiplus aborts when the bitmap already drawn is rotated in place.
+                Image ruotata = (Image)imgApp.Image.Clone();
+                ruotata.RotateFlip(RotateFlipType.Rotate180FlipNone);
+                imgApp.Image = ruotata;
             }
         }
         #endregion
