@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Avvia GdLiteN su questa macchina con i sostituti di ciò che il PC dell'utente fornisce:
 # il server FTP di prova su 127.0.0.1:21 con i dati di stubs/ftp/seme, la chiave di registro
-# App Paths\GDLite che punta al sostituto di GdHAt, le pagine dello scanner di prova.
+# App Paths\GDLite che punta al sostituto di GdHAt, le pagine dello scanner di prova, una stampante PDF.
 # Uso: bash stubs/avvia.sh [file guida] [parametri "/p1/p2/p3"]
 set -euo pipefail
 cd "$(dirname "$0")/.."
@@ -12,7 +12,24 @@ RADICE=$(mktemp -d)
 cp -r stubs/ftp/seme/. "$RADICE"
 /usr/bin/python3 stubs/ftp/server_ftp.py "$RADICE" gdlite gdlite 21 &
 FTP=$!
-trap 'kill $FTP 2>/dev/null' EXIT
+trap 'kill $FTP ${CUPS:-} 2>/dev/null' EXIT
+
+# Senza stampanti configurate: un cupsd privato (configurazione, spool e socket in una cartella
+# temporanea) con la coda cups-pdf "PDF" come stampante di default; il programma la trova da CUPS_SERVER.
+if ! lpstat -p >/dev/null 2>&1; then
+    STAMPA=$(mktemp -d)
+    chmod 755 "$STAMPA"
+    mkdir "$STAMPA/spool" "$STAMPA/cache" "$STAMPA/state" "$STAMPA/log"
+    printf 'Listen %s/cups.sock\n<Location />\n  Order allow,deny\n  Allow all\n</Location>\n' "$STAMPA" > "$STAMPA/cupsd.conf"
+    printf 'ServerRoot %s\nRequestRoot %s/spool\nCacheDir %s/cache\nStateDir %s/state\nTempDir %s/spool\nErrorLog %s/log/error_log\nAccessLog %s/log/access_log\nPageLog %s/log/page_log\n' \
+        "$STAMPA" "$STAMPA" "$STAMPA" "$STAMPA" "$STAMPA" "$STAMPA" "$STAMPA" "$STAMPA" > "$STAMPA/cups-files.conf"
+    /usr/sbin/cupsd -f -c "$STAMPA/cupsd.conf" -s "$STAMPA/cups-files.conf" &
+    CUPS=$!
+    export CUPS_SERVER="$STAMPA/cups.sock"
+    for i in $(seq 50); do [ -S "$CUPS_SERVER" ] && break; sleep 0.1; done
+    lpadmin -p PDF -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd -E 2>/dev/null
+    lpadmin -d PDF
+fi
 
 csharp -e "Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\Microsoft\Windows\CurrentVersion\App Paths\GDLite\").SetValue(\"Path\", \"$QUI/stubs/GdHAt/bin/Debug/net48/\");"
 
