@@ -145,6 +145,8 @@ namespace GdLiteN.Tests
             {
                 Scansione(f);
                 Assert.Equal(".Jpeg", Path.GetExtension(Pagine(f)[0]));
+                // la pagina salvata porta la risoluzione di scansione, come con GDI+ su Windows
+                using (var jpeg = Image.FromStream(new MemoryStream(File.ReadAllBytes(Pagine(f)[0])))) Assert.Equal(200, jpeg.HorizontalResolution);
                 var tipo = f.Campo<RibbonComboBox>("comboScan");
                 tipo.SelectedIndex = tipo.Items.IndexOf("BW");
                 var dpi = f.Campo<RibbonComboBox>("comboDpi");
@@ -156,6 +158,7 @@ namespace GdLiteN.Tests
                 {
                     // le pagine di prova sono a 100 dpi: a 100 dpi escono della stessa larghezza
                     Assert.Equal(originale.Width, img.Width);
+                    Assert.Equal(100, img.VerticalResolution);
                 }
                 f.Esegui("cmdDuplex_Click");
                 Assert.Equal("Fronte Retro Attivata", f.Campo<RibbonButton>("cmdDuplex").Text);
@@ -293,6 +296,18 @@ namespace GdLiteN.Tests
 
                 f.Esegui("mnuStampa_Click");
                 Assert.Equal("Stampa Annullata", f.Campo<ToolStripStatusLabel>("lbStato").Text);
+                // la pagina si stampa alle sue dimensioni fisiche: 1654 px a 200 dpi su un foglio a 20 dpi sono 165 px
+                using (var foglio = new Bitmap(300, 300))
+                {
+                    foglio.SetResolution(20, 20);
+                    using (var g = Graphics.FromImage(foglio))
+                    {
+                        g.Clear(Color.Red);
+                        f.Esegui("printImg_PrintPage", null, new System.Drawing.Printing.PrintPageEventArgs(g, Rectangle.Empty, Rectangle.Empty, null));
+                    }
+                    Assert.NotEqual(Color.Red.ToArgb(), foglio.GetPixel(160, 200).ToArgb());
+                    Assert.Equal(Color.Red.ToArgb(), foglio.GetPixel(170, 200).ToArgb());
+                }
 
                 f.Esegui("mnuCancella_Click");
                 Assert.False(File.Exists(pagina));

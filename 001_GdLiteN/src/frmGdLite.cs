@@ -1544,7 +1544,7 @@ namespace GdLiteN
                     {
                         EncoderParameters encoderParams = new EncoderParameters(1);
                         encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
-                        using (var fsImg = File.Create(NF[progFile - 1])) imgApp.Image.Save(fsImg, _tiffCodecInfo, encoderParams); //progfile2 start =1 : first element in list "GDL"
+                        using (var fsImg = File.Create(NF[progFile - 1])) { imgApp.Image.Save(fsImg, _tiffCodecInfo, encoderParams); gestFile.ScriviRisoluzione(fsImg, imgApp.Image); } //progfile2 start =1 : first element in list "GDL"
                     }
                     else
                     {
@@ -1553,7 +1553,7 @@ namespace GdLiteN
                         EncoderParameters myEncoderParameters = new EncoderParameters(1);
                         EncoderParameter myEncoderParameter = new EncoderParameter(myEncoder, 50L);
                         myEncoderParameters.Param[0] = myEncoderParameter;
-                        using (var fsImg = File.Create(NF[progFile - 1])) imgApp.Image.Save(fsImg, _jpegCodecInfo, myEncoderParameters);
+                        using (var fsImg = File.Create(NF[progFile - 1])) { imgApp.Image.Save(fsImg, _jpegCodecInfo, myEncoderParameters); gestFile.ScriviRisoluzione(fsImg, imgApp.Image); }
                     }
                 }
             }
@@ -2423,7 +2423,7 @@ namespace GdLiteN
                 {
                     EncoderParameters encoderParams = new EncoderParameters(1);
                     encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
-                    using (var fsImg = File.Create(imgApp.Tag.ToString())) imgApp.Image.Save(fsImg, _tiffCodecInfo, encoderParams);
+                    using (var fsImg = File.Create(imgApp.Tag.ToString())) { imgApp.Image.Save(fsImg, _tiffCodecInfo, encoderParams); gestFile.ScriviRisoluzione(fsImg, imgApp.Image); }
                 }
                 else
                 {
@@ -2431,7 +2431,7 @@ namespace GdLiteN
                     EncoderParameters myEncoderParameters = new EncoderParameters(1);
                     EncoderParameter myEncoderParameter = new EncoderParameter(myEncoder, 50L);
                     myEncoderParameters.Param[0] = myEncoderParameter;
-                    using (var fsImg = File.Create(imgApp.Tag.ToString())) imgApp.Image.Save(fsImg, _jpegCodecInfo, myEncoderParameters);
+                    using (var fsImg = File.Create(imgApp.Tag.ToString())) { imgApp.Image.Save(fsImg, _jpegCodecInfo, myEncoderParameters); gestFile.ScriviRisoluzione(fsImg, imgApp.Image); }
                 }
                 LoadImgInPanel();
             }
@@ -2610,7 +2610,12 @@ namespace GdLiteN
 
         private void printImg_PrintPage(object sender, PrintPageEventArgs e)
         {
-            e.Graphics.DrawImageUnscaled(imgApp.Image, 0, 0);
+            // alle dimensioni fisiche dell'immagine (pixel / dpi) come DrawImageUnscaled con GDI+ su
+            // Windows: libgdiplus ignora i dpi dell'immagine, e per un file senza dpi dà 0 invece di 96
+            Image img = imgApp.Image;
+            float dpiX = img.HorizontalResolution > 0 ? img.HorizontalResolution : 96, dpiY = img.VerticalResolution > 0 ? img.VerticalResolution : 96;
+            e.Graphics.PageUnit = GraphicsUnit.Inch;
+            e.Graphics.DrawImage(img, 0, 0, img.Width / dpiX, img.Height / dpiY);
         }
 
         private void EliminaFile(string nfCancella, string routine)
