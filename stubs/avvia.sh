@@ -20,9 +20,23 @@ if ! lpstat -p >/dev/null 2>&1; then
     STAMPA=$(mktemp -d)
     chmod 755 "$STAMPA"
     mkdir "$STAMPA/spool" "$STAMPA/cache" "$STAMPA/state" "$STAMPA/log"
-    printf 'Listen %s/cups.sock\n<Location />\n  Order allow,deny\n  Allow all\n</Location>\n' "$STAMPA" > "$STAMPA/cupsd.conf"
-    printf 'ServerRoot %s\nRequestRoot %s/spool\nCacheDir %s/cache\nStateDir %s/state\nTempDir %s/spool\nErrorLog %s/log/error_log\nAccessLog %s/log/access_log\nPageLog %s/log/page_log\n' \
-        "$STAMPA" "$STAMPA" "$STAMPA" "$STAMPA" "$STAMPA" "$STAMPA" "$STAMPA" "$STAMPA" > "$STAMPA/cups-files.conf"
+    cat > "$STAMPA/cupsd.conf" <<FINE
+Listen $STAMPA/cups.sock
+<Location />
+  Order allow,deny
+  Allow all
+</Location>
+FINE
+    cat > "$STAMPA/cups-files.conf" <<FINE
+ServerRoot $STAMPA
+RequestRoot $STAMPA/spool
+CacheDir $STAMPA/cache
+StateDir $STAMPA/state
+TempDir $STAMPA/spool
+ErrorLog $STAMPA/log/error_log
+AccessLog $STAMPA/log/access_log
+PageLog $STAMPA/log/page_log
+FINE
     /usr/sbin/cupsd -f -c "$STAMPA/cupsd.conf" -s "$STAMPA/cups-files.conf" &
     CUPS=$!
     export CUPS_SERVER="$STAMPA/cups.sock"

@@ -191,7 +191,7 @@ namespace GdLiteN
             }
         }
 
-        private static double Punti(int pixel, double dpi)
+        internal static double Punti(int pixel, double dpi)
         {
             // Images without a resolution (dpi 0) count as 96 dpi.
             return pixel * 72.0 / (dpi > 0 ? dpi : 96);

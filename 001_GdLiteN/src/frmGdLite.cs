@@ -2610,12 +2610,11 @@ namespace GdLiteN
 
         private void printImg_PrintPage(object sender, PrintPageEventArgs e)
         {
-            // alle dimensioni fisiche dell'immagine (pixel / dpi) come DrawImageUnscaled con GDI+ su
-            // Windows: libgdiplus ignora i dpi dell'immagine, e per un file senza dpi dà 0 invece di 96
+            // alle dimensioni fisiche dell'immagine, come DrawImageUnscaled con GDI+ su Windows (libgdiplus
+            // ignora i dpi dell'immagine); in punti, con la stessa regola delle pagine del Pdf
             Image img = imgApp.Image;
-            float dpiX = img.HorizontalResolution > 0 ? img.HorizontalResolution : 96, dpiY = img.VerticalResolution > 0 ? img.VerticalResolution : 96;
-            e.Graphics.PageUnit = GraphicsUnit.Inch;
-            e.Graphics.DrawImage(img, 0, 0, img.Width / dpiX, img.Height / dpiY);
+            e.Graphics.PageUnit = GraphicsUnit.Point;
+            e.Graphics.DrawImage(img, 0, 0, (float)GestionePdf.Punti(img.Width, img.HorizontalResolution), (float)GestionePdf.Punti(img.Height, img.VerticalResolution));
         }
 
         private void EliminaFile(string nfCancella, string routine)
