@@ -160,8 +160,19 @@ namespace GdLiteN.Tests
                     Assert.Equal(originale.Width, img.Width);
                     Assert.Equal(100, img.VerticalResolution);
                 }
+                // dopo una scansione a colori la pagina .Tiff ruotata e salvata resta un TIFF
+                tipo.SelectedIndex = tipo.Items.IndexOf("RGB");
+                Scansione(f, "cmdNewImg_Click");
+                f.Esegui("LoadImgInPicture", tiff);
+                f.Esegui("cmdRuota_Click");
+                f.Esegui("cmdSalva_Click");
+                Assert.Equal("II*", Encoding.ASCII.GetString(File.ReadAllBytes(tiff), 0, 3));
+
                 f.Esegui("cmdDuplex_Click");
                 Assert.Equal("Fronte Retro Attivata", f.Campo<RibbonButton>("cmdDuplex").Text);
+                // la sorgente riaperta parte senza fronte retro, e il pulsante lo dice
+                f.Esegui("cmdReset_Click");
+                Assert.Equal("Abilita Fronte Retro", f.Campo<RibbonButton>("cmdDuplex").Text);
             }
         }
         #endregion
@@ -378,6 +389,12 @@ namespace GdLiteN.Tests
                 Assert.Equal("1", f.Campo<Label>("lbFileDaSpedire").Text);
                 f.Campo<RibbonCheckBox>("ckMultiPdf").Checked = false;
                 Assert.Equal(new[] { "0001", "0002" }, Colonna(g, "cSeq"));
+
+                // l'elenco annullato con il Pdf unico scelto azzera i contatori
+                f.Campo<RibbonCheckBox>("ckMultiPdf").Checked = true;
+                f.Esegui("cmdElimina_Click");
+                Assert.Equal("0", f.Campo<Label>("lbFileDaElaborare").Text);
+                Assert.Equal("0", f.Campo<Label>("lbFileDaSpedire").Text);
             }
         }
 

@@ -1610,8 +1610,9 @@ namespace GdLiteN
             {
                 LoadDuplex();
                 // Duplex starts off every time a source is opened; the user turns it on with
-                // cmdDuplex.
+                // cmdDuplex, whose text holds the state.
                 _scannerSession.CapSetDuplex(false);
+                cmdDuplex.Text = "Abilita Fronte Retro";
             }
             else
             {
@@ -2363,10 +2364,10 @@ namespace GdLiteN
         private void cmdElimina_Click(object sender, EventArgs e)
         {
             // Clears the list and the Coral highlight only; no file is deleted.
+            dgFile.Rows.Clear();
             lbFileDaElaborare.Text = "0";
             lbFileDaSpedire.Text = "0";
             lbFileSpediti.Text = "0";
-            dgFile.Rows.Clear();
             foreach (Control c in panelImages.Controls)
             {
                 if (c.BackColor == System.Drawing.Color.Coral)
@@ -2416,10 +2417,9 @@ namespace GdLiteN
         {
             if (imgApp.Image != null)
             {
-                // formatFile holds the format of the last scanner transfer, not the format of the
-                // file on screen, and the encoder is chosen from it. The image is written over the
-                // path that LoadImgInPicture stored in imgApp.Tag.
-                if (formatFile == ".Tiff")
+                // The encoder is chosen from the extension of the file on screen; the image is
+                // written over the path that LoadImgInPicture stored in imgApp.Tag.
+                if (Path.GetExtension(imgApp.Tag.ToString()) == ".Tiff")
                 {
                     EncoderParameters encoderParams = new EncoderParameters(1);
                     encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionCCITT4);

@@ -17,7 +17,7 @@ namespace GdHAt
             int rc = 0;
             try
             {
-                foreach (string record in File.ReadAllLines(args[0], Encoding.Default))
+                foreach (string record in File.ReadAllLines(args[0], Encoding.GetEncoding(1252)))
                 {
                     string[] campi = record.Split(';');
                     if (campi.Length > 17)
