@@ -27,7 +27,9 @@ namespace GdLiteN.Tests
         {
             File.WriteAllText(F("chiaro.txt"), Testo);
             File.WriteAllText(F("cifrato.bin"), "vecchio"); // sovrascritto con OverWrite=true
+            File.WriteAllText(F("FileDiOutput"), "dell'utente"); // file dell'utente nella cartella di output
             crypt.EncryptFile(F("chiaro.txt"), F("cifrato.bin"), "ChiaveGdLite", true);
+            Assert.Equal("dell'utente", File.ReadAllText(F("FileDiOutput")));
             Assert.Equal(0, crypt._ResultStatus);
             Assert.NotEqual(File.ReadAllBytes(F("chiaro.txt")), File.ReadAllBytes(F("cifrato.bin")));
             crypt.DecryptFile(F("cifrato.bin"), F("decifrato.txt"), "ChiaveGdLite", false);
@@ -78,6 +80,7 @@ namespace GdLiteN.Tests
             Assert.True(UtCrypt.IsBase64String(cifrata));
             Assert.Equal("utente:Password01", crypt.DecryptString(cifrata, "ChiaveGdLite"));
             Assert.Equal(0, crypt._ResultStatus);
+            Assert.Equal("Attività più", crypt.DecryptString(crypt.EncryptString("Attività più", "ChiaveGdLite"), "ChiaveGdLite"));
         }
 
         [Theory]

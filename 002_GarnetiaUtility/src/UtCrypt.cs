@@ -81,6 +81,7 @@ namespace Garnetia.Utility
                 flgDelSource = true;
             }
 
+            FileStream fsInputFile = null, outStreamCript = null;
             try
             {
                 byte[] arr_Chiave = System.Text.Encoding.Unicode.GetBytes(chiave);
@@ -93,10 +94,10 @@ namespace Garnetia.Utility
 
                 ICryptoTransform CryptoTransform = cryptData.CreateEncryptor();
 
-                FileStream fsInputFile = new FileStream(FileDiInput, FileMode.Open, FileAccess.Read);
+                fsInputFile = new FileStream(FileDiInput, FileMode.Open, FileAccess.Read);
                 byte[] arr_BytesInput = new byte[(int)fsInputFile.Length];
                 fsInputFile.Read(arr_BytesInput, 0, (int)fsInputFile.Length);
-                FileStream outStreamCript = new FileStream(FileDiOutput, FileMode.Create, FileAccess.Write);
+                outStreamCript = new FileStream(FileDiOutput, FileMode.Create, FileAccess.Write);
                 CryptoStream encStream = new CryptoStream(outStreamCript, CryptoTransform, CryptoStreamMode.Write);
                 encStream.Write(arr_BytesInput, 0, (int)fsInputFile.Length);
                 encStream.FlushFinalBlock();
@@ -110,6 +111,8 @@ namespace Garnetia.Utility
             }
             catch (Exception Ex)
             {
+                if (fsInputFile != null) fsInputFile.Close();
+                if (outStreamCript != null) outStreamCript.Close();
                 resultStatus = 7;
                 throw new CryptException(RetCode[7] + Ex.Message);
             }
@@ -138,6 +141,7 @@ namespace Garnetia.Utility
             }
 
 
+            FileStream fsInputFile = null, outStreamCript = null;
             try
             {
                 byte[] arr_Chiave = System.Text.Encoding.Unicode.GetBytes(chiave);
@@ -149,10 +153,10 @@ namespace Garnetia.Utility
                 cryptData.IV = chiave_crypt.GetBytes(cryptData.BlockSize / 8);
 
                 ICryptoTransform CryptoTransform = cryptData.CreateDecryptor();
-                FileStream fsInputFile = new FileStream(FileDiInput, FileMode.Open, FileAccess.Read);
+                fsInputFile = new FileStream(FileDiInput, FileMode.Open, FileAccess.Read);
                 byte[] arr_BytesInput = new byte[(int)fsInputFile.Length];
                 fsInputFile.Read(arr_BytesInput, 0, (int)fsInputFile.Length);
-                FileStream outStreamCript = new FileStream(FileDiOutput, FileMode.Create, FileAccess.Write);
+                outStreamCript = new FileStream(FileDiOutput, FileMode.Create, FileAccess.Write);
                 CryptoStream encStream = new CryptoStream(outStreamCript, CryptoTransform, CryptoStreamMode.Write);
                 encStream.Write(arr_BytesInput, 0, (int)fsInputFile.Length);
                 encStream.FlushFinalBlock();
@@ -169,6 +173,8 @@ namespace Garnetia.Utility
             }
             catch (Exception Ex)
             {
+                if (fsInputFile != null) fsInputFile.Close();
+                if (outStreamCript != null) outStreamCript.Close();
                 resultStatus = 8;
                 throw new CryptException(RetCode[8] + Ex.Message);
             }
@@ -199,7 +205,7 @@ namespace Garnetia.Utility
                 objHashMD5 = null;
                 objDESCrypto.Key = byteHash;
                 objDESCrypto.Mode = CipherMode.ECB;
-                byteBuff = Encoding.ASCII.GetBytes(inString);
+                byteBuff = Encoding.UTF8.GetBytes(inString);
 
                 outString = Convert.ToBase64String(objDESCrypto.CreateEncryptor().
                     TransformFinalBlock(byteBuff, 0, byteBuff.Length));
@@ -236,7 +242,7 @@ namespace Garnetia.Utility
                 objDESCrypto.Mode = CipherMode.ECB;
                 byteBuff = Convert.FromBase64String(inString);
 
-                outString = Encoding.ASCII.GetString(objDESCrypto.CreateDecryptor().
+                outString = Encoding.UTF8.GetString(objDESCrypto.CreateDecryptor().
                     TransformFinalBlock(byteBuff, 0, byteBuff.Length));
                 objDESCrypto = null;
                 return outString;
@@ -305,7 +311,7 @@ namespace Garnetia.Utility
                 string dirPathFileOut = Path.GetDirectoryName(outFile);
                 try
                 {
-                    string outFileTest = Path.Combine(dirPathFileOut, "FileDiOutput");
+                    string outFileTest = Path.Combine(dirPathFileOut, Path.GetRandomFileName());
                     File.Create(outFileTest).Close();
                     File.Delete(outFileTest);
                 }

@@ -37,7 +37,7 @@ namespace Garnetia.Utility
             set
             {
                 //--==Controllo il carattere ultimo di PathLog==--//
-                if (value.Substring(value.Length - 1, 1) == "\\")
+                if (value.Length == 0 || value.Substring(value.Length - 1, 1) == "\\")
                 {
                     _PathLog = value;
                 }
@@ -117,12 +117,12 @@ namespace Garnetia.Utility
             catch (IOException Ioe)
             {
                 _StatusErr = 1;
-                throw new LogException(setMsgRc(_StatusErr), Ioe.InnerException);
+                throw new LogException(setMsgRc(_StatusErr), Ioe);
             }
             catch (UnauthorizedAccessException Uae)
             {
                 _StatusErr = 2;
-                throw new LogException(setMsgRc(_StatusErr), Uae.InnerException);
+                throw new LogException(setMsgRc(_StatusErr), Uae);
             }
         }
         public static void TestDirAccess(string pathLog)
@@ -157,12 +157,12 @@ namespace Garnetia.Utility
             catch (IOException Ioe)
             {
                 _StatusErr = 1;
-                throw new LogException(setMsgRc(_StatusErr), Ioe.InnerException);
+                throw new LogException(setMsgRc(_StatusErr), Ioe);
             }
             catch (UnauthorizedAccessException Uae)
             {
                 _StatusErr = 2;
-                throw new LogException(setMsgRc(_StatusErr), Uae.InnerException);
+                throw new LogException(setMsgRc(_StatusErr), Uae);
             }
         }
         public static FileInfo[] GetListFileLog(string pathLog)
@@ -197,12 +197,12 @@ namespace Garnetia.Utility
             catch (IOException Ioe)
             {
                 _StatusErr = 1;
-                throw new LogException(setMsgRc(_StatusErr), Ioe.InnerException);
+                throw new LogException(setMsgRc(_StatusErr), Ioe);
             }
             catch (UnauthorizedAccessException Uae)
             {
                 _StatusErr = 2;
-                throw new LogException(setMsgRc(_StatusErr), Uae.InnerException); 
+                throw new LogException(setMsgRc(_StatusErr), Uae); 
             }
             
         }
