@@ -57,20 +57,20 @@ namespace GdLiteN.Tests
         }
 
         [Theory]
-        [InlineData("FALSO", "Aggiornamento Facoltativo")]
-        [InlineData("VERO", "Aggiornamento Obbligatorio")]
-        public void Avvio_VersioneNuova_OffreAggiornamento(string obbligo, string avviso)
+        [InlineData("FALSO", "Aggiornamento Facoltativo", "1.0.1")]         // versione in tre parti
+        [InlineData("VERO", "Aggiornamento Obbligatorio", "1.0.0.40000")]  // ultima parte lunga
+        public void Avvio_VersioneNuova_OffreAggiornamento(string obbligo, string avviso, string versione)
         {
             p.Imposta("S");
             string agg = Path.Combine(p.Ftp.Root, "GdLiteN", "DEMO", "Prg", Program.gNomeFileAgg);
             string originale = File.ReadAllText(agg);
-            File.WriteAllText(agg, "[GdLite]\r\nVersione=1.0.0.1\r\nTesto=Novita\r\nObbligo=" + obbligo + "\r\nLog=FALSO\r\n");
+            File.WriteAllText(agg, "[GdLite]\r\nVersione=" + versione + "\r\nTesto=Novita\r\nObbligo=" + obbligo + "\r\nLog=FALSO\r\n");
             try
             {
                 using (var f = new Finestra())
                 {
                     Assert.True(f.Dialogo("Aggiornamento|E' disponibile una nuova versione\n" + avviso));
-                    Assert.True(f.Dialogo("E' disponibile la versione 1.0.0.1 del programma."));
+                    Assert.True(f.Dialogo("E' disponibile la versione " + versione + " del programma."));
                     Assert.Equal("FALSO", f.Campo<string>("VerLog"));
                 }
             }
@@ -368,6 +368,14 @@ namespace GdLiteN.Tests
             }
         }
 
+        private static void Trascina(Finestra f, DataGridView g, int da, int su)
+        {
+            f.Imposta("rowIndexFrom", da);
+            Rectangle cella = g.GetCellDisplayRectangle(1, su, false);
+            Point punto = g.PointToScreen(new Point(cella.X + 5, cella.Y + 5));
+            f.Esegui("dgFile_DragDrop", g, new DragEventArgs(new DataObject(g.Rows[da]), 0, punto.X, punto.Y, DragDropEffects.Move, DragDropEffects.Move));
+        }
+
         private static string[] Colonna(DataGridView g, string colonna) => g.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[colonna].Value)).ToArray();
 
         [Fact]
@@ -387,6 +395,10 @@ namespace GdLiteN.Tests
                 Assert.Equal(Color.Yellow, g.Rows[0].DefaultCellStyle.BackColor);
                 Assert.Equal("2", f.Campo<Label>("lbFileDaElaborare").Text);
                 Assert.Equal("1", f.Campo<Label>("lbFileDaSpedire").Text);
+                // la riga del Pdf unico trascinata su un file resta la prima
+                Trascina(f, g, 0, 2);
+                Assert.Equal(new[] { "0000", "0001", "0002" }, Colonna(g, "cSeq"));
+                Assert.Equal(Color.Yellow, g.Rows[0].DefaultCellStyle.BackColor);
                 f.Campo<RibbonCheckBox>("ckMultiPdf").Checked = false;
                 Assert.Equal(new[] { "0001", "0002" }, Colonna(g, "cSeq"));
 
@@ -417,10 +429,7 @@ namespace GdLiteN.Tests
                 Assert.Equal(new[] { "", "Modello 730", "" }, Colonna(g, "cCod"));
 
                 // trascina la terza riga sulla prima
-                f.Imposta("rowIndexFrom", 2);
-                Rectangle cella = g.GetCellDisplayRectangle(1, 0, false);
-                Point punto = g.PointToScreen(new Point(cella.X + 5, cella.Y + 5));
-                f.Esegui("dgFile_DragDrop", g, new DragEventArgs(new DataObject(g.Rows[2]), 0, punto.X, punto.Y, DragDropEffects.Move, DragDropEffects.Move));
+                Trascina(f, g, 2, 0);
                 Assert.Equal(new[] { "Pagina3.png", "Pagina1.png", "Pagina2.png" }, Colonna(g, "cFile"));
                 Assert.Equal(new[] { "0001", "0002", "0003" }, Colonna(g, "cSeq"));
 

@@ -301,8 +301,8 @@ namespace GdLiteN
 
         private void TestArchiviazione()
         {
-            Int16 versioneOld;
-            Int16 versioneNew;
+            Version versioneOld;
+            Version versioneNew;
             DialogResult rep = DialogResult.No;
             if (Program.gServerFarm == "N" || Program.gServerFarm == "E")
             {
@@ -393,8 +393,8 @@ namespace GdLiteN
                     VerLog = fileIni.Read("Log", "Gdlite").ToUpper();
                     VerSoloExe = fileIni.Read("SoloExe", "GdLite").ToUpper();
 
-                    versioneNew = Convert.ToInt16(VerNew.Replace(".", ""));
-                    versioneOld = Convert.ToInt16(Application.ProductVersion.Replace(".", ""));
+                    versioneNew = new Version(VerNew);
+                    versioneOld = new Version(Application.ProductVersion);
                     if (versioneNew > versioneOld)
                     {
                         Cursor = Cursors.Default;
@@ -460,6 +460,7 @@ namespace GdLiteN
                             descrCod.Add(recordDescr);
                             cbDescr.Items.Add(recordDescr);
                         }
+                        streamR.Close();
                         Messaggio("Num. Descrizioni Codificate (" + descrCod.Count.ToString() + ")", "M", 1);
                         Application.DoEvents();
                     }
@@ -606,6 +607,15 @@ namespace GdLiteN
                              "730GD",   //product Name
                            "Gest.Doc.Lite");
 
+                //la sessione precedente (Pannello o Default) non riceve più messaggi ed eventi
+                if (_scannerSession != null)
+                {
+                    Application.RemoveMessageFilter(_scannerSession);
+                    _scannerSession.DataTransferred -= ScannerTransferred;
+                    _scannerSession.TransferReady -= ScannerTransferReady;
+                    _scannerSession.SourceDisabled -= ScannerSourceDisabled;
+                }
+
                 //creazione sessione
                 _scannerSession = new TW_Session(appId);
 
@@ -731,10 +741,10 @@ namespace GdLiteN
         {
             if (_scannerSession != null)
             {
-                if (_scannerSession.SourceId != null)
+                if (_scannerSession.State > 2)
                 {
                     // Closes in reverse order of opening: the source (state above 3) before the
-                    // manager (state above 2). Nothing is closed while SourceId is null.
+                    // manager (state above 2), also left open when no source was chosen.
                     if (_scannerSession.State > 3)
                     {
                         rc = _scannerSession.CloseSource();
@@ -867,6 +877,7 @@ namespace GdLiteN
         {
             progFile = 1;
             imgApp.Image = null;
+            foreach (Control c in panelImages.Controls.Cast<Control>().ToArray()) c.Dispose(); //miniature rilasciate
             panelImages.Controls.Clear();
             NF.Clear();
             // Index 0 is a placeholder. ScannerTransferReady adds a name and then increments
@@ -890,6 +901,7 @@ namespace GdLiteN
 
 
             var dir = Program.gDirImmagini + "\\S" + captureSession.ToString("0000");
+            foreach (Control c in panelImages.Controls.Cast<Control>().ToArray()) c.Dispose(); //miniature rilasciate
             panelImages.Controls.Clear();
 
             if (Directory.Exists(dir))
@@ -1066,7 +1078,8 @@ namespace GdLiteN
         {
             // The file is read into memory and the bitmap is built from a MemoryStream, so no
             // handle on the file stays open. cmdSalva writes back to the same path and EliminaFile
-            // deletes it.
+            // deletes it. The MemoryStream stays open as long as the bitmap: GDI+ reads it again
+            // when the image is saved.
             var len = new FileInfo(fileInPicture).Length;
             var fsImg = new FileStream(fileInPicture, FileMode.Open, FileAccess.Read);
             var imByte = new byte[len];
@@ -1083,7 +1096,6 @@ namespace GdLiteN
             mSt.Write(imByte, 0, (int)len);
             imgApp.Image = new Bitmap(mSt);
             imgApp.Tag = fileInPicture;
-            mSt.Close();
 
         }
 
@@ -1160,23 +1172,23 @@ namespace GdLiteN
             // Field 17 holds the working file name. cmdElabora reads it back with LeggiCampoOUT(i,
             // 17) to know which file to upload.
             ret = FileGdLite.ModificaValore(17, fileAgd);
-            ret = FileGdLite.ModificaValore(23, "N"); // N = allegato non firmato
+            ret &= FileGdLite.ModificaValore(23, "N"); // N = allegato non firmato
 
             //20121120: filter per descrizione codificata
             byte[] bytes = System.Text.Encoding.GetEncoding(1251).GetBytes(dgFile.Rows[rigaG].Cells["cCod"].Value.ToString().Trim());
             byte[] bytesL = System.Text.Encoding.GetEncoding(1251).GetBytes(dgFile.Rows[rigaG].Cells["cLibera"].Value.ToString().Trim());
             if (dgFile.Rows[rigaG].Cells["cCod"].Value.ToString().Trim() == "")
             {
-                ret = FileGdLite.ModificaValore(16, System.Text.Encoding.ASCII.GetString(bytesL)); //utf7 utf8 non converte correttamente i caratteri
+                ret &= FileGdLite.ModificaValore(16, System.Text.Encoding.ASCII.GetString(bytesL)); //utf7 utf8 non converte correttamente i caratteri
             }
             else
             {
-                ret = FileGdLite.ModificaValore(16, System.Text.Encoding.ASCII.GetString(bytes) + " " + System.Text.Encoding.ASCII.GetString(bytesL));
+                ret &= FileGdLite.ModificaValore(16, System.Text.Encoding.ASCII.GetString(bytes) + " " + System.Text.Encoding.ASCII.GetString(bytesL));
             }
 
             // fine 20121120
 
-            ret = FileGdLite.ModificaValore(20, "A"); // A = MP-Multipage - P = Principale - S = Suppostario - A = Allegati
+            ret &= FileGdLite.ModificaValore(20, "A"); // A = MP-Multipage - P = Principale - S = Suppostario - A = Allegati
 
             // per named attach
             string chiaveGdx = chiaveGd.Trim() + System.DateTime.Now.Ticks.ToString();
@@ -1186,7 +1198,7 @@ namespace GdLiteN
             {
                 chiaveGdx = chiaveGdx.Substring(chiaveGdx.Length - 50);
             }
-            ret = FileGdLite.ModificaValore(18, chiaveGdx);
+            ret &= FileGdLite.ModificaValore(18, chiaveGdx);
 
             if (ret == true)
             {
@@ -1312,6 +1324,7 @@ namespace GdLiteN
                 Application.DoEvents();
                 Messaggio("Errore Server in Spedizione", "E", 1);
                 MessageBox.Show("Errore Server in Spedizione", "Errore Server", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                LogoutFtp();
                 return false;
             }
             Cursor = Cursors.Default;
@@ -2800,8 +2813,8 @@ namespace GdLiteN
 
             // Get the row index of the item the mouse is below.             
             rowIndexTo = dgFile.HitTest(clientPoint.X, clientPoint.Y).RowIndex;
-            // A drop onto the PDF row is refused, so that row keeps index 0.
-            if (rowIndexTo != -1 && Convert.ToString(dgFile.Rows[rowIndexTo].Cells["cSeq"].Value)  != "0000")
+            // A drop onto the PDF row, or of the PDF row, is refused, so that row keeps index 0.
+            if (rowIndexTo != -1 && Convert.ToString(dgFile.Rows[rowIndexTo].Cells["cSeq"].Value)  != "0000" && Convert.ToString(dgFile.Rows[rowIndexFrom].Cells["cSeq"].Value) != "0000")
             {
                 int iLib;
 
