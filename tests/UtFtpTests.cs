@@ -204,6 +204,23 @@ namespace GdLiteN.Tests
             Assert.Equal(5000, fine);
         }
 
+        [Fact]
+        public void TypeI_UnaVoltaPerConnessione()
+        {
+            string dir = srv.Cartella("j30t"), log = Path.Combine(loc, "ftp.log");
+            File.WriteAllBytes(Path.Combine(dir, "dati.bin"), Dati(3000));
+            var ftp = new Ftp("127.0.0.1", srv.User, srv.Password, 0, srv.Port) { _LogFile = log, _LogFtp = true, _CmdLogFile = true };
+            for (int i = 0; i < 2; i++)  // la seconda connessione riparte in ASCII: TYPE I di nuovo
+            {
+                ftp.Login(); ftp.ChangeDir("j30t");
+                ftp.Download("dati.bin", loc, "", false);
+                ftp.UploadFile(loc, "dati.bin", "copia" + i + ".bin", false, true);
+                ftp.Close();
+            }
+            Assert.Equal(2, File.ReadLines(log).Count(r => r.EndsWith(" - TYPE I")));
+            Assert.Equal(Dati(3000), File.ReadAllBytes(Path.Combine(dir, "copia1.bin")));
+        }
+
         // ---- 31. UploadFile e UploadDirectory
 
         [Fact]
@@ -219,7 +236,8 @@ namespace GdLiteN.Tests
             ftp.uploadFileProgress += (tot, n) => avanz.Add(n);
             ftp.uploadFileCompleted += n => fine = n;
 
-            ftp.UploadFile(loc, "up.bin", "", false, true);
+            using (new FileStream(Path.Combine(loc, "up.bin"), FileMode.Open, FileAccess.Read, FileShare.Read))  // aperto anche da chi lo legge
+                ftp.UploadFile(loc, "up.bin", "", false, true);
             Assert.Equal(dati, File.ReadAllBytes(Path.Combine(dir, "up.bin")));
             Assert.Equal(new long[] { 3000, 3000, 3000 }, new[] { inizio, avanz.Last(), fine });
         }
@@ -250,7 +268,25 @@ namespace GdLiteN.Tests
                 var ex = Assert.Throws<Ftp.FtpException>(() => ftp.UploadFile(loc, "up.txt", "", false, false));
                 Assert.Equal("12 Il File Remoto esiste già", ex.Message);
                 Assert.Equal("vecchio", Leggi(dir, "up.txt"));
+                File.WriteAllText(Path.Combine(loc, "up.txt"), "libero");  // il file locale non resta aperto
             }
+        }
+
+        [Fact]
+        public void RetrEStorRifiutati_NonLascianoApertoIlFileLocale()
+        {
+            string dir = srv.Cartella("j31r"), locale = Path.Combine(loc, "corto.txt");
+            File.WriteAllText(Path.Combine(dir, "corto.txt"), "12");
+            Directory.CreateDirectory(Path.Combine(dir, "cartella"));
+            File.WriteAllText(locale, "12345");
+            Ftp ftp = Connetti("j31r");
+
+            // Ripresa oltre la fine del file remoto: RETR rifiutato
+            Assert.StartsWith("554", Assert.Throws<Ftp.FtpException>(() => ftp.Download("corto.txt", loc, "", true)).Message);
+            File.WriteAllText(locale, "libero");
+            // STOR su un nome che è una cartella remota: rifiutato
+            Assert.StartsWith("550", Assert.Throws<Ftp.FtpException>(() => ftp.UploadFile(loc, "corto.txt", "cartella", true, false)).Message);
+            File.WriteAllText(locale, "libero");
         }
 
         [Theory]
@@ -302,6 +338,10 @@ namespace GdLiteN.Tests
             ftp.MakeDir("bis"); ftp.ChangeDir("bis");
             ftp.UploadDirectory(Path.Combine(src, "sub"), true, false, "*.txt");
             Assert.Equal(1, ftp._NumFileUpload);
+            // Anche dopo una chiamata fermata in una sotto-cartella (c.txt è già in "bis").
+            Assert.Throws<Ftp.FtpException>(() => ftp.UploadDirectory(src, true, false, "*.txt"));
+            ftp.UploadDirectory(src, false, false, "*.log");
+            Assert.Equal(1, ftp._NumFileUpload);
         }
 
         // ---- 32. FileExist, DeleteFile, RenameFile
@@ -312,9 +352,12 @@ namespace GdLiteN.Tests
             string dir = srv.Cartella("j32");
             File.WriteAllText(Path.Combine(dir, "f.txt"), "f");
             Ftp ftp = Connetti("j32");
+            string log = ftp._LogFile = Path.Combine(loc, "ftp.log");
+            ftp._LogFtp = ftp._CmdLogFile = true;
 
             Assert.True(ftp.FileExist("f.txt"));
             ftp.RenameFile("f.txt", "g.txt", false);
+            Assert.Matches(@"RNFR f\.txt\r?\n[^\n]*RNTO g\.txt", File.ReadAllText(log));  // RNTO subito dopo RNFR
             Assert.False(ftp.FileExist("f.txt"));
             Assert.True(ftp.FileExist("g.txt"));
             ftp.DeleteFile("g.txt");

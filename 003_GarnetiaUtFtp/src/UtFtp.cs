@@ -158,6 +158,7 @@ namespace Garnetia.UtFtp
                 if (value) sendCommand("TYPE I", 19); else sendCommand("TYPE A", 19);
                 // Substring(4) drops the three-digit code and the separator that follows it.
                 if (resultCode != 200) throw new FtpException(result.Substring(4));
+                binMode = value;
             }
         }
         /// <summary> ResultCode interno </summary>
@@ -258,6 +259,7 @@ namespace Garnetia.UtFtp
             try
             {
                 clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                binMode = false;  //Nuova connessione: il server riparte in modo ASCII, TYPE I va rimandato
                 // A server string that parses as an IP address is used directly. Otherwise the
                 // first address DNS returns for the name is used.
                 bool isIp2 = !string.IsNullOrEmpty(server) && IPAddress.TryParse(server, out addr);  //testa se NomeServer è un IP
@@ -290,11 +292,11 @@ namespace Garnetia.UtFtp
             {
                 // Each transfer requests its own passive port in createDataSocket, whatever this
                 // flag says. Here the flag only decides whether a PASV is tried once at login, and
-                // a refusal aborts the login.
+                // a refusal aborts the login and closes the control socket.
                 sendCommand("PASV", 3); //Impostazione Modo Passivo
                 if (resultCode != 227)  //Entering passive mode (127, 0 ,0 ,1, a1, a2)
                 {
-                    throw new FtpException(setMsgDic(0)); //Can't enter passive mode"
+                    cleanup(); throw new FtpException(setMsgDic(0)); //Can't enter passive mode"
                 }
             }
             loggedIn = true;
@@ -469,9 +471,10 @@ namespace Garnetia.UtFtp
             // connection.
             socket.Close();
             // This text in the listing means the folder or mask gave no match, and an empty array
-            // is returned at once.
+            // is returned once the final reply has been read.
             if (message.IndexOf("No such file or directory") != -1)  //Messaggio errore nessun file presente
             {
+                if (resultCode != 226) readResponse();  //Risposta finale del LIST
                 files = new string[0]; 
                 if (LogFtp) WriteLog("Lista File: " + fileMask + " - File non trovati");
                 return files;
@@ -624,7 +627,7 @@ namespace Garnetia.UtFtp
             
             sendCommand("RETR " + remFileName, 10);
             if (resultCode != 150 && resultCode != 125 && resultCode != 226)
-                throw new FtpException(setMsgDic(0));
+            { output.Close(); socket.Close(); throw new FtpException(setMsgDic(0)); }
 
             // With no timeout, the loop ends when Receive returns 0, that is, when the server
             // closes the data connection at end of file.
@@ -696,7 +699,7 @@ namespace Garnetia.UtFtp
             long fsize = fi.Length;  //Grandezza file in Byte 
 
             FileStream input =
-            new FileStream(di.ToString() + "\\" + locFileName, FileMode.Open);
+            new FileStream(di.ToString() + "\\" + locFileName, FileMode.Open, FileAccess.Read);
 
             //Anticipa eventi di aggiornamento UpLoad File
             if (eventUpLoadFile) uploadFileStarted(fsize);   //Scatena Evento
@@ -708,13 +711,13 @@ namespace Garnetia.UtFtp
             if (FileExist(remFileName))
             {
                 if (overWrite) DeleteFile(remFileName);
-                else throw new FtpException(setMsgDic(12));  //Il File remoto esiste già e non deve essere sostituito
+                else { input.Close(); throw new FtpException(setMsgDic(12)); }  //Il File remoto esiste già e non deve essere sostituito
             }
 
             Socket socket = createDataSocket();
             sendCommand("STOR " + remFileName, 11);
             if (!(resultCode == 125 || resultCode == 150))
-            { throw new FtpException(setMsgDic(0)); }
+            { input.Close(); socket.Close(); throw new FtpException(setMsgDic(0)); }
 
             // The file goes out in 2048-byte chunks, and progress reports the running total
             // against the local size.
@@ -755,9 +758,10 @@ namespace Garnetia.UtFtp
             _BinaryMode = true;
 
             // Nested calls set flagRecursive before recursing, so they keep adding to the same
-            // numFileUpload count. It is cleared after the sub-folders, so the next call on this
-            // instance counts from 0 again.
+            // numFileUpload count. Each call clears it on entry, so the next call on this instance
+            // counts from 0 again, also after a call stopped by an error in a sub-folder.
             if (!flagRecursive) numFileUpload = 0;
+            flagRecursive = false;
 
             DirectoryInfo di = new DirectoryInfo(locDirName);
             if (!di.Exists) { throw new FtpException(setMsgDic(2)); }  //Non esiste Directory Locale
@@ -797,7 +801,6 @@ namespace Garnetia.UtFtp
                     flagRecursive = true;
                     UploadDirectory(subLocDirName, recursive, createSubDir, fileMask);
                 }
-                flagRecursive = false;
             }
 
             ChangeDir(oldDir);  //Torna a Directory originale
@@ -860,14 +863,14 @@ namespace Garnetia.UtFtp
             if (!loggedIn) Login();
             if (LogFtp) WriteLog(callingPrg());
  
-            sendCommand("RNFR " + oldFileName,13);
-            // 350 means the server holds the old name and is waiting for RNTO.
-            if (resultCode != 350) { throw new FtpException(result.Substring(4)); }  //Rename ok
             // Without overwrite, a listing of newFileName in the current folder that returns any
-            // file stops the rename.
+            // file stops the rename. It comes before RNFR, because RNTO must follow RNFR at once.
             if (!overwrite && GetDirList(newFileName, TipoLista.File, VerboseList.Ridotto).Length > 0)
             { throw new FtpException(setMsgDic(12)); }  //Il File remoto esiste già e non deve essere sostituito
  
+            sendCommand("RNFR " + oldFileName,13);
+            // 350 means the server holds the old name and is waiting for RNTO.
+            if (resultCode != 350) { throw new FtpException(result.Substring(4)); }  //Rename ok
             sendCommand("RNTO " + newFileName,14);
             if (resultCode != 250) { throw new FtpException(result.Substring(4)); }  //Rename ok
             if (LogFtp) WriteLog("File Rinominato da: " + oldFileName + " a " + newFileName);
@@ -1118,9 +1121,10 @@ namespace Garnetia.UtFtp
                     message = splitMsg[0];
 
                 // A line whose fourth character is not a space, such as "230-Welcome", belongs to
-                // a multi-line reply, so another read follows. message is not cleared, so the new
-                // data is appended to the line kept so far and the split is done again.
-                if(message.Length > 4 &&  !message.Substring(3, 1).Equals(" ")) return readLine(); //Altra riga del blocco ...
+                // a multi-line reply, so another read follows. message is not cleared: the line kept
+                // so far gets its "\n" back, the new data is appended after it and the split is done
+                // again.
+                if(message.Length > 4 &&  !message.Substring(3, 1).Equals(" ")) { message += "\n"; return readLine(); } //Altra riga del blocco ...
             }
             else if (!Regex.IsMatch(message, @"(^|\n)211 [^\n]*\n$")) return readLine(); //Ultima riga 211 non ancora arrivata
             return message;
