@@ -48,5 +48,5 @@ fi
 csharp -e "Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\Microsoft\Windows\CurrentVersion\App Paths\GDLite\").SetValue(\"Path\", \"$QUI/stubs/GdHAt/bin/Debug/net48/\");"
 
 export MONO_IOMAP=all GARNETIA_TWAIN_PAGES="$QUI/stubs/esempio/pagine"
-AVVIO=(mono 001_GdLiteN/bin/Debug/net48/GdLiteN.exe "${1:-$QUI/stubs/esempio/Guida.agd}" "${2:-/a/b/c}")
+AVVIO=(mono GdLiteN/bin/Debug/net48/GdLiteN.exe "${1:-$QUI/stubs/esempio/Guida.agd}" "${2:-/a/b/c}")
 if [ -n "${DISPLAY:-}" ]; then "${AVVIO[@]}"; else xvfb-run -a -s "-screen 0 1440x1024x24" "${AVVIO[@]}"; fi

@@ -15,7 +15,7 @@ namespace GdLiteN.Tests
     {
         private readonly Programma p;
         private readonly string home;
-        private string Bin => Path.Combine(p.Repo, "001_GdLiteN", "bin", "Debug", "net48");
+        private string Bin => Path.Combine(p.Repo, "GdLiteN", "bin", "Debug", "net48");
 
         public ProcessoTests(Programma programma)
         {
