@@ -48,7 +48,7 @@ namespace GdLiteN.Tests
         // ---- 27. Login / Close e log Ftp
 
         [Fact]
-        public void J27_LoginClose_ScrivonoIlLogFtpSenzaPassword()
+        public void LoginClose_ScrivonoIlLogFtpSenzaPassword()
         {
             string log = Path.Combine(loc, "ftp.log");
             var ftp = new Ftp("127.0.0.1", srv.User, srv.Password, 0, srv.Port) { _LogFile = log, _LogFtp = true, _CmdLogFile = true };
@@ -84,7 +84,7 @@ namespace GdLiteN.Tests
         // ---- 28. GetSystem, GetFileInfo, GetFileSize
 
         [Fact]
-        public void J28_GetSystem_GetFileInfo_GetFileSize()
+        public void GetSystem_GetFileInfo_GetFileSize()
         {
             string dir = srv.Cartella("j28");
             File.WriteAllBytes(Path.Combine(dir, "info.bin"), Dati(1234));
@@ -105,7 +105,7 @@ namespace GdLiteN.Tests
         // ---- 29. GetDirList e CountFile
 
         [Fact]
-        public void J29_GetDirList_CountFile()
+        public void GetDirList_CountFile()
         {
             PreparaJ29();
             Ftp ftp = Connetti("j29");
@@ -169,7 +169,7 @@ namespace GdLiteN.Tests
         // ---- 30. Download
 
         [Fact]
-        public void J30_Download_FileEdEventi()
+        public void Download_FileEdEventi()
         {
             byte[] dati = Dati(5000);
             File.WriteAllBytes(Path.Combine(srv.Cartella("j30"), "dati.bin"), dati);
@@ -224,7 +224,7 @@ namespace GdLiteN.Tests
         // ---- 31. UploadFile e UploadDirectory
 
         [Fact]
-        public void J31_UploadFile_FileEdEventiConTestSize()
+        public void UploadFile_FileEdEventiConTestSize()
         {
             byte[] dati = Dati(3000);
             File.WriteAllBytes(Path.Combine(loc, "up.bin"), dati);
@@ -347,7 +347,7 @@ namespace GdLiteN.Tests
         // ---- 32. FileExist, DeleteFile, RenameFile
 
         [Fact]
-        public void J32_FileExist_RenameFile_DeleteFile()
+        public void FileExist_RenameFile_DeleteFile()
         {
             string dir = srv.Cartella("j32");
             File.WriteAllText(Path.Combine(dir, "f.txt"), "f");
@@ -393,7 +393,7 @@ namespace GdLiteN.Tests
         // ---- 33. DirExist, MakeDir, RemoveDir, ChangeDir, CurrentDir
 
         [Fact]
-        public void J33_Cartelle_DirExistNonCambiaLaCorrente()
+        public void Cartelle_DirExistNonCambiaLaCorrente()
         {
             string dir = srv.Cartella("j33");
             Ftp ftp = Connetti("j33");
