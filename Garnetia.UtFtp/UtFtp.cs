@@ -262,8 +262,8 @@ namespace Garnetia.UtFtp
                 binMode = false;  //Nuova connessione: il server riparte in modo ASCII, TYPE I va rimandato
                 // A server string that parses as an IP address is used directly. Otherwise the
                 // first address DNS returns for the name is used.
-                bool isIp2 = !string.IsNullOrEmpty(server) && IPAddress.TryParse(server, out addr);  //testa se NomeServer è un IP
-                if (!isIp2) addr = Dns.GetHostEntry(server).AddressList[0];  //Se non è un IP converte "Nome host" in IP
+                bool isIp = !string.IsNullOrEmpty(server) && IPAddress.TryParse(server, out addr);  //testa se NomeServer è un IP
+                if (!isIp) addr = Dns.GetHostEntry(server).AddressList[0];  //Se non è un IP converte "Nome host" in IP
                 ep = new IPEndPoint(addr, port);  //Compone EndPonit di connessione
                 clientSocket.Connect(ep);
              }

@@ -197,12 +197,10 @@ namespace Garnetia.Utility
                 MD5CryptoServiceProvider objHashMD5 = new MD5CryptoServiceProvider();
 
                 byte[] byteHash, byteBuff;
-                string strTempKey = sKey;
 
                 byteHash = objHashMD5.ComputeHash(
-                    Encoding.ASCII.GetBytes(strTempKey));
+                    Encoding.ASCII.GetBytes(sKey));
 
-                objHashMD5 = null;
                 objDESCrypto.Key = byteHash;
                 objDESCrypto.Mode = CipherMode.ECB;
                 byteBuff = Encoding.UTF8.GetBytes(inString);
@@ -233,18 +231,15 @@ namespace Garnetia.Utility
                 MD5CryptoServiceProvider objHashMD5 = new MD5CryptoServiceProvider();
 
                 byte[] byteHash, byteBuff;
-                string strTempKey = sKey;
 
-                byteHash = objHashMD5.ComputeHash(Encoding.ASCII.GetBytes(strTempKey));
+                byteHash = objHashMD5.ComputeHash(Encoding.ASCII.GetBytes(sKey));
 
-                objHashMD5 = null;
                 objDESCrypto.Key = byteHash;
                 objDESCrypto.Mode = CipherMode.ECB;
                 byteBuff = Convert.FromBase64String(inString);
 
                 outString = Encoding.UTF8.GetString(objDESCrypto.CreateDecryptor().
                     TransformFinalBlock(byteBuff, 0, byteBuff.Length));
-                objDESCrypto = null;
                 return outString;
 
             }

@@ -12,12 +12,12 @@ namespace Garnetia.Utility
             hours = Math.Truncate(span.TotalHours);
             milliseconds -= (3600000f * hours);
             
-            TimeSpan span1 = TimeSpan.FromMilliseconds(milliseconds);
-            minutes = Math.Truncate(span1.TotalMinutes);
+            span = TimeSpan.FromMilliseconds(milliseconds);
+            minutes = Math.Truncate(span.TotalMinutes);
             milliseconds -= (60000 * minutes);
 
-            TimeSpan span2 = TimeSpan.FromMilliseconds(milliseconds);
-            seconds = Math.Truncate(span2.TotalSeconds); 
+            span = TimeSpan.FromMilliseconds(milliseconds);
+            seconds = Math.Truncate(span.TotalSeconds); 
             
             return string.Format("{0:00}:{1:00}:{2:00}", hours,minutes,seconds);
 

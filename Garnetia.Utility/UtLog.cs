@@ -88,7 +88,6 @@ namespace Garnetia.Utility
         public static void WriteLog(string LogRow)
         {
             
-            WriteLogRow = "";
             WriteLogRow = DateTime.Now.ToString("HH.mm.ss") + "|";
             WriteLogRow += LogUserName + "|";
             if (LogRow.Trim() == "")
