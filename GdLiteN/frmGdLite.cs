@@ -91,7 +91,7 @@ namespace GdLiteN
         private string descrizioneCodificata = string.Empty;
         private string descrizioneLibera = string.Empty;
         private List<string> recordGdList;
-        private List<string> NF = new List<string>();
+        private List<string> nomiFile = new List<string>();
         private RegistryKey key;
         private string cartellaElabora = string.Empty;
         private string pathGdAt = string.Empty;
@@ -879,12 +879,12 @@ namespace GdLiteN
             imgApp.Image = null;
             foreach (Control c in panelImages.Controls.Cast<Control>().ToArray()) c.Dispose(); //miniature rilasciate
             panelImages.Controls.Clear();
-            NF.Clear();
+            nomiFile.Clear();
             // Index 0 is a placeholder. ScannerTransferReady adds a name and then increments
-            // progFile, so NF[progFile - 1] in ScannerTransferred points at that same name.
+            // progFile, so nomiFile[progFile - 1] in ScannerTransferred points at that same name.
             // Example: progFile 1, the name goes to index 1, progFile becomes 2, and the save uses
-            // NF[1].
-            NF.Add("GDL");
+            // nomiFile[1].
+            nomiFile.Add("GDL");
         }
 
         void LoadImgInPanel()
@@ -913,12 +913,11 @@ namespace GdLiteN
                 foreach (string s in nfil)
                 {
 
-                    var size = ImageSize;
                     ImageViewer image = new ImageViewer();
                     image.Dock = DockStyle.Bottom;
                     image.LoadImage(s, 256, 256); //Dim da griglia
-                    image.Width = size;
-                    image.Height = size;
+                    image.Width = ImageSize;
+                    image.Height = ImageSize;
                     image.IsThumbnail = true;
                     image.MouseClick += imageViewer_MouseClick;
                     panelImages.Controls.Add(image);
@@ -1030,31 +1029,31 @@ namespace GdLiteN
             }
             else
             {
-                Int32 indice1 = -1;
+                indice = -1;
                 if (dgFile.Rows.Count > 0)
                 {
                     foreach (DataGridViewRow dr in dgFile.Rows)
                     {
                         if (dr.Cells["cFile"].Value.ToString().Substring(0, 2) == "MP")
                         {
-                            indice1 = dr.Index;
+                            indice = dr.Index;
                             break;
                         }
                     }
-                    if (indice1 != -1)
+                    if (indice != -1)
                     {
                         // With forza "S" the PDF row is always removed. Otherwise it is removed
                         // only when it is the last row left, so it disappears once every file row
                         // is gone.
                         if (forza == "S")
                         {
-                            dgFile.Rows.RemoveAt(indice1);
+                            dgFile.Rows.RemoveAt(indice);
                         }
                         else
                         {
                             if (dgFile.Rows.Count == 1)
                             {
-                                dgFile.Rows.RemoveAt(indice1);
+                                dgFile.Rows.RemoveAt(indice);
                             }
                         }
                     }
@@ -1350,7 +1349,7 @@ namespace GdLiteN
                 Messaggio("Lancio programma Gest.Documentale", "M", 1);
                 Messaggio("Parametri:" + processInfo.Arguments, "M", 2);
                 // The process is not waited for; true only means the start succeeded.
-                Process p = Process.Start(processInfo);
+                Process.Start(processInfo);
                 Application.DoEvents();
                 return true;
             }
@@ -1392,12 +1391,10 @@ namespace GdLiteN
         void Aspetta()
         {
             long a = 0;
-            long a1 = 0;
             // Pumps messages 1,234,568 times as a pause, so its length depends on machine speed.
             for (a = 0; a <= 1234567; a++)
             {
                 Application.DoEvents();
-                a1 = a1 + a;
             }
         }
 
@@ -1506,7 +1503,7 @@ namespace GdLiteN
                 string dirSessione = Program.gDirImmagini + "\\S" + captureSession.ToString("0000");
                 // Example: session 12, page 3, black-and-white gives <images
                 // folder>\S0012\GDL_S0012_0003_<ticks>.Tiff.
-                NF.Add(Path.Combine(dirSessione, "GDL_" + "S" +
+                nomiFile.Add(Path.Combine(dirSessione, "GDL_" + "S" +
                                                             captureSession.ToString("0000") +
                                                             "_" +
                                                             progFile.ToString("0000") +
@@ -1557,7 +1554,7 @@ namespace GdLiteN
                     {
                         EncoderParameters encoderParams = new EncoderParameters(1);
                         encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
-                        using (var fsImg = File.Create(NF[progFile - 1])) { imgApp.Image.Save(fsImg, _tiffCodecInfo, encoderParams); gestFile.ScriviRisoluzione(fsImg, imgApp.Image); } //progfile2 start =1 : first element in list "GDL"
+                        using (var fsImg = File.Create(nomiFile[progFile - 1])) { imgApp.Image.Save(fsImg, _tiffCodecInfo, encoderParams); gestFile.ScriviRisoluzione(fsImg, imgApp.Image); } //progFile parte da 1: il primo elemento della lista è "GDL"
                     }
                     else
                     {
@@ -1566,7 +1563,7 @@ namespace GdLiteN
                         EncoderParameters myEncoderParameters = new EncoderParameters(1);
                         EncoderParameter myEncoderParameter = new EncoderParameter(myEncoder, 50L);
                         myEncoderParameters.Param[0] = myEncoderParameter;
-                        using (var fsImg = File.Create(NF[progFile - 1])) { imgApp.Image.Save(fsImg, _jpegCodecInfo, myEncoderParameters); gestFile.ScriviRisoluzione(fsImg, imgApp.Image); }
+                        using (var fsImg = File.Create(nomiFile[progFile - 1])) { imgApp.Image.Save(fsImg, _jpegCodecInfo, myEncoderParameters); gestFile.ScriviRisoluzione(fsImg, imgApp.Image); }
                     }
                 }
             }
@@ -1733,8 +1730,7 @@ namespace GdLiteN
             // filling the list.
             if (!this._loadingCaps && (_scannerSession.State == 4))
             {
-                var xSe = Convert.ToInt16(comboDpi.Text);
-                _scannerSession.CapSetDPI(xSe);
+                _scannerSession.CapSetDPI(Convert.ToInt16(comboDpi.Text));
             }
         }
 
@@ -1758,7 +1754,7 @@ namespace GdLiteN
         private void cmdCapture_Click(object sender, EventArgs e)
         {
             // ResetImg runs before the folder checks, so even an aborted start clears the preview,
-            // the thumbnails and NF.
+            // the thumbnails and nomiFile.
             ResetImg(); //reset delle variabili - cancellazione di tutto il vecchio ma non cancella files
             ResetBottoni(false);
 
@@ -1785,7 +1781,7 @@ namespace GdLiteN
                 Messaggio("Impossibile creare la Cartella Sessione", "M", 2);
                 return;
             }
-            c1Tab1G1.Text = "Cartella deposito immagini da Scanner" + " (Sessione = S" + captureSession.ToString("0000") + ")";
+            c1Tab1G1.Text = labelT1 + " (Sessione = S" + captureSession.ToString("0000") + ")";
             Messaggio("Creata Sessione: S" + captureSession.ToString("0000"), "M", 2);
             Application.DoEvents();
             CaptureImage();    //questo mi fa partire lo scanner leggendomi i parametri precedentemente assegnati
@@ -1965,7 +1961,7 @@ namespace GdLiteN
                 int contaZeri = 0;
                 foreach (DataGridViewRow dr in dgFile.Rows)
                 {
-                    if (dgFile.Rows[dr.Index].Cells["cCod"].Value.ToString().Trim() == "")
+                    if (dr.Cells["cCod"].Value.ToString().Trim() == "")
                     {
                         contaZeri = contaZeri + 1;
                     }
@@ -2101,12 +2097,12 @@ namespace GdLiteN
                     // Example: row 2 with cTipo ".Jpeg" becomes
                     // DGL_S0000_0002_<login>_<ticks>.Jpeg. cTipo comes from FileInfo.Extension, so
                     // it already includes the dot.
-                    string workFile = "DGL_" + "S0000" + "_" + dr.Index.ToString("0000") + "_" + loginGd + "_" + nomeFileTicks + dgFile.Rows[dr.Index].Cells["cTipo"].Value.ToString();
+                    string workFile = "DGL_" + "S0000" + "_" + dr.Index.ToString("0000") + "_" + loginGd + "_" + nomeFileTicks + dr.Cells["cTipo"].Value.ToString();
                     try
                     {
                         if (ckLocale.Checked == true || fintoCkLocale)  
                         {
-                            File.Copy(dgFile.Rows[dr.Index].Cells["cCartella"].Value.ToString() + "\\" + dgFile.Rows[dr.Index].Cells["cFile"].Value.ToString(), cartellaElabora + "\\" + workFile, true);   //copio file da cartella utente a cartella di lavoro
+                            File.Copy(dr.Cells["cCartella"].Value.ToString() + "\\" + dr.Cells["cFile"].Value.ToString(), cartellaElabora + "\\" + workFile, true);   //copio file da cartella utente a cartella di lavoro
                         }
                         else
                         {
@@ -2114,7 +2110,7 @@ namespace GdLiteN
                             {
                                 File.Delete(cartellaElabora + "\\" + workFile);
                             }
-                            File.Move(dgFile.Rows[dr.Index].Cells["cCartella"].Value.ToString() + "\\" + dgFile.Rows[dr.Index].Cells["cFile"].Value.ToString(), cartellaElabora + "\\" + workFile);   //sposto file da cartella utente a cartella di lavoro
+                            File.Move(dr.Cells["cCartella"].Value.ToString() + "\\" + dr.Cells["cFile"].Value.ToString(), cartellaElabora + "\\" + workFile);   //sposto file da cartella utente a cartella di lavoro
                         }
                     }
                     catch
@@ -2465,8 +2461,7 @@ namespace GdLiteN
 
         private void cmdLog_Click(object sender, EventArgs e)
         {
-            Form frmLog1 = new frmLog(Application.StartupPath + "\\" + UtLog.FileLog);
-            frmLog1.ShowDialog();
+            new frmLog(Application.StartupPath + "\\" + UtLog.FileLog).ShowDialog();
         }
 
         private void cmdHelp1_Click(object sender, EventArgs e)
@@ -2540,8 +2535,7 @@ namespace GdLiteN
         private void mnuCancella_Click(object sender, EventArgs e)
         {
             imgApp.Image = null;
-            var nfil = fileImgMenu;
-            EliminaFile(nfil, "Imm");
+            EliminaFile(fileImgMenu, "Imm");
         }
 
         private void mnuStampa_Click(object sender, EventArgs e)
@@ -2584,7 +2578,6 @@ namespace GdLiteN
 
         private void mnuEscludiG_Click(object sender, EventArgs e)
         {
-            var rGriglia = dgFile.Rows[menuIndex];
             // Removes the row only; the file stays on disk.
             dgFile.Rows.RemoveAt(menuIndex);
             NumeraGrigliaFile();
@@ -2671,7 +2664,6 @@ namespace GdLiteN
                 proprieta = proprieta + "0 ;0 ;0 ;0 ";
             }
             proprieta = proprieta + ";" + fiL.FullName;
-            fiL = null;
         }
         #endregion
 
@@ -2800,7 +2792,7 @@ namespace GdLiteN
                 if (mouseBox != Rectangle.Empty && !mouseBox.Contains(e.X, e.Y))
                 {
                     // Proceed with the drag and drop, passing in the grid row.                    
-                    DragDropEffects dropEffect = dgFile.DoDragDrop(dgFile.Rows[rowIndexFrom], DragDropEffects.Move);
+                    dgFile.DoDragDrop(dgFile.Rows[rowIndexFrom], DragDropEffects.Move);
                 }
             }
         }
@@ -2821,9 +2813,6 @@ namespace GdLiteN
                 // If the drag operation was a move then remove and insert the row.
                 if (e.Effect == DragDropEffects.Move)
                 {
-                    string xa = Convert.ToString(dgFile.Rows[rowIndexFrom].Cells["cSeq"].Value);
-                    string xb = Convert.ToString(dgFile.Rows[rowIndexTo].Cells["cSeq"].Value);
-
                     DataGridViewRow rowToMove = e.Data.GetData(typeof(DataGridViewRow)) as DataGridViewRow;
                     dgFile.Rows.RemoveAt(rowIndexFrom);
                     dgFile.Rows.Insert(rowIndexTo, rowToMove);
@@ -2831,11 +2820,11 @@ namespace GdLiteN
 
                 // Same renumbering as NumeraGrigliaFile, after the moved row has been reinserted.
                 iLib = 1;
-                foreach (DataGridViewRow drow1 in dgFile.Rows)
+                foreach (DataGridViewRow drow in dgFile.Rows)
                 {
-                    if (Convert.ToString(dgFile.Rows[drow1.Index].Cells["cSeq"].Value) != "0000")
+                    if (Convert.ToString(drow.Cells["cSeq"].Value) != "0000")
                     {
-                        dgFile.Rows[drow1.Index].Cells["cSeq"].Value = iLib.ToString("0000");
+                        drow.Cells["cSeq"].Value = iLib.ToString("0000");
                         iLib++;
                     }
                 }
@@ -2849,12 +2838,7 @@ namespace GdLiteN
 
         private void dgFile_SelectionChanged(object sender, EventArgs e)
         {
-            var g = this.dgFile.SelectedRows;
-            if (g.Count > 0)
-            {
-                var iRow = this.dgFile.SelectedCells[0].RowIndex;
-                var dRow = this.dgFile.Rows[iRow];
-            }
+
         }
 
         private void dgFile_CellContentClick(object sender, DataGridViewCellEventArgs e)
