@@ -1144,7 +1144,7 @@ namespace Garnetia.UtFtp
             
             // Each command goes out as ASCII ending in CRLF, and its reply is read straight away,
             // so resultCode and result describe the last command sent.
-            byte[] cmdBytes = Encoding.ASCII.GetBytes((command + "\r\n").ToCharArray());
+            byte[] cmdBytes = Encoding.ASCII.GetBytes(command + "\r\n");
             clientSocket.Send(cmdBytes, cmdBytes.Length, 0);
             readResponse();
         }
